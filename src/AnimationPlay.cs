@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AnimationPlay : MonoBehaviour {
+	public void PlayAnim () {
+		GetComponent<Animation>().Play();
+	}
+}

@@ -1,0 +1,276 @@
+using UnityEngine;
+using System.Collections;
+[System.Serializable]
+public class HeliMachineGunBarrel : MonoBehaviour
+{
+    public bool OnStartPlay = false;
+    public bool AllowMG = false;
+    public bool AllowRocket = false;
+    public bool AllowCrazyRocket = false;
+    public Transform Target;
+    public bones MixedBone;
+
+    public MGSetup MachineGunSetup;
+    public RocketSetup RocketGunSetup;
+
+    public RatBone[] RotationBone;
+
+    bool AllowShootingMG = false;
+
+    delegate void HeliMachineGun();
+    HeliMachineGun[] RandomMode;
+
+    public HeliMachineGunBarrel()
+    {
+        RandomMode = new HeliMachineGun[]{StartMGInitial,StartRocketInitial,StartCRRocketInitial};
+    }
+    AudioSource RocketSound;
+    public virtual void Start()
+    {
+        Component[] allSound = GetComponents(typeof(AudioSource));
+        RocketSound = (AudioSource)allSound[1];
+
+        foreach(RatBone i in RotationBone)
+        {
+            i.DumA = new GameObject("DummyA for" + i.Bone.transform.name);
+            i.DumB = new GameObject("DummyB for" + i.Bone.transform.name);
+            i.DumC = new GameObject("DummyC for" + i.Bone.transform.name);
+            i.DumA.transform.position = i.Bone.transform.position;
+
+            i.DumB.transform.position = i.Bone.transform.position;
+            i.DumB.transform.localRotation = i.Bone.transform.root.localRotation;
+            i.DumB.transform.parent = i.Bone.transform.root.transform;
+            i.DumC.transform.parent = i.Bone.transform.root.transform;
+
+            i.DumA.transform.position = i.Bone.transform.position;
+            i.DumA.transform.parent = i.DumB.transform;
+            i.DumA.transform.rotation = i.Bone.transform.rotation;
+            i.ActivateTarget = true;
+        }
+
+        GetComponent<Animation>()["rotoronly"].weight = 0.5f;
+        GetComponent<Animation>()["rotoronly"].layer = 5;
+        GetComponent<Animation>()["rotoronly"].blendMode = AnimationBlendMode.Blend;
+        GetComponent<Animation>()["rotoronly"].AddMixingTransform(MixedBone.BipRotorA);
+        GetComponent<Animation>()["rotoronly"].AddMixingTransform(MixedBone.BipRotorB);
+        GetComponent<Animation>().CrossFade("rotoronly");
+
+        if (OnStartPlay) GoRandom();
+    }
+    public virtual void LateUpdate()
+    {
+        if (AllowShootingMG && Target != null)((GenericAIWeapon)transform.GetComponentInChildren(typeof(GenericAIWeapon))).FireME(Target.position);
+
+        foreach (RatBone i in RotationBone) if (Target != null)
+            {
+                i.DumB.transform.position = i.Bone.transform.position;
+                i.DumC.transform.position = Target.position;
+                if (i.ActivateTarget == true)
+                {
+                    i.Bone.rotation = i.DumA.transform.rotation;
+                    Vector3 look = i.DumC.transform.localPosition - i.DumB.transform.localPosition;
+                    i.DumB.transform.localRotation = Quaternion.Slerp(i.DumB.transform.localRotation, Quaternion.LookRotation(look), Time.deltaTime * i.LookSpeed);
+                    if (i.LimitAxisX) if (i.NoLimitAngle)i.x = i.DumB.transform.localEulerAngles.x; else i.x = ClampAngle(i.DumB.transform.localEulerAngles.x, -i.LimitAngle, i.LimitAngle); else i.x = 0;
+                    if (i.LimitAxisY) if (i.NoLimitAngle)i.y = i.DumB.transform.localEulerAngles.y; else i.y = ClampAngle(i.DumB.transform.localEulerAngles.y, -i.LimitAngle, i.LimitAngle); else i.y = 0;
+                    if (i.LimitAxisZ) if (i.NoLimitAngle)i.z = i.DumB.transform.localEulerAngles.z; else i.z = ClampAngle(i.DumB.transform.localEulerAngles.z, -i.LimitAngle, i.LimitAngle); else i.z = 0;
+                    i.DumB.transform.localEulerAngles = new Vector3(i.x, i.y, i.z);
+
+                }
+            }
+            else if (Target == null)
+                i.DumB.transform.localRotation = Quaternion.Slerp(i.DumB.transform.localRotation, Quaternion.identity, (Time.deltaTime));
+    }
+    public virtual float ClampAngle(float angle, float min, float max)
+    {
+        if (angle < 90 || angle > 270)
+        {
+            if (angle > 180) angle -= 360;
+            if (max > 180) max -= 360;
+            if (min > 180) min -= 360;
+        }
+        angle = Mathf.Clamp(angle, min, max);
+        if (angle < 0) angle += 360;
+        return angle;
+    }
+
+    public virtual void TargetTo(Transform target)
+    {
+        Target = target;
+    }
+    public virtual void TargetToCancell()
+    {
+        Target = null;
+    }
+    public virtual void AllowingCrazy() {AllowCrazyRocket = true;}
+    public virtual void GoRandom()
+    {
+        RandomMode[Random.Range(0,RandomMode.Length)]();
+    }
+    public virtual void StartMGInitial()
+    {
+        if (AllowMG) StartCoroutine(StartMGFire());else GoRandom();
+    }
+    public virtual IEnumerator StartMGFire()
+    {
+
+        MachineGunSetup.MGFlare.SetActive(true);
+        yield return new WaitForSeconds(MachineGunSetup.DelayBeforeFire);
+        MachineGunSetup.MGFlare.SetActive(false);
+
+
+        
+        StartShooting(true);
+       
+
+        yield return new WaitForSeconds(MachineGunSetup.LengthShooting);
+        StartCoroutine(RestMG());
+    }
+    public virtual IEnumerator RestMG()
+    {
+        StartShooting(false);
+        yield return new WaitForSeconds(MachineGunSetup.LengthRest);
+
+        if (MachineGunSetup.ResetAfterRoundA >= MachineGunSetup.ResetAfterRounds)
+        {
+            GoRandom();
+            MachineGunSetup.ResetAfterRoundA = 0;
+        }
+        else if (MachineGunSetup.ResetAfterRoundA < MachineGunSetup.ResetAfterRounds)
+        {
+            StartMGInitial();
+            MachineGunSetup.ResetAfterRoundA += 1;
+        }
+    }
+    public virtual void StartShooting(bool Stat)
+    {
+        AllowShootingMG = Stat;
+    }
+
+
+    //---------Rocket
+
+    public virtual void StartRocketInitial()
+    {
+        if (AllowRocket ) StartCoroutine(StartRocketFire());else GoRandom();
+    }
+
+
+    public virtual IEnumerator StartRocketFire()
+    {
+
+        GetComponent<Animation>()["AttackModeRetract"].weight = 0.5f;
+        GetComponent<Animation>()["AttackModeRetract"].layer = 3;
+        GetComponent<Animation>()["AttackModeRetract"].blendMode = AnimationBlendMode.Blend;
+        GetComponent<Animation>()["AttackModeRetract"].AddMixingTransform(MixedBone.BipTail);
+        GetComponent<Animation>()["AttackModeRetract"].AddMixingTransform(MixedBone.BipFuselage);
+
+        GetComponent<Animation>()["AttackModeDetract"].weight = 0.5f;
+        GetComponent<Animation>()["AttackModeDetract"].layer = 4;
+        GetComponent<Animation>()["AttackModeDetract"].blendMode = AnimationBlendMode.Blend;
+        GetComponent<Animation>()["AttackModeDetract"].AddMixingTransform(MixedBone.BipTail);
+        GetComponent<Animation>()["AttackModeDetract"].AddMixingTransform(MixedBone.BipFuselage);
+
+        GetComponent<Animation>().CrossFade("AttackModeRetract");
+
+        RocketSound.clip = RocketGunSetup.RocketLaunchSound;
+        yield return new WaitForSeconds(GetComponent<Animation>()["AttackModeRetract"].length * 0.9f);
+        RocketGunSetup.RocketFlare.SetActive(true);
+        yield return new WaitForSeconds(RocketGunSetup.DelayBeforeFire); 
+        RocketGunSetup.RocketFlare.SetActive(false);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[0].position, RocketGunSetup.RocketSpawnPos[0].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(RocketGunSetup.EachRockDelay);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[1].position, RocketGunSetup.RocketSpawnPos[1].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(RocketGunSetup.EachRockDelay);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[2].position, RocketGunSetup.RocketSpawnPos[2].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(RocketGunSetup.EachRockDelay);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[3].position, RocketGunSetup.RocketSpawnPos[3].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(RocketGunSetup.EachRockDelay);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[0].position, RocketGunSetup.RocketSpawnPos[0].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(RocketGunSetup.EachRockDelay);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[1].position, RocketGunSetup.RocketSpawnPos[1].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(RocketGunSetup.EachRockDelay);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[2].position, RocketGunSetup.RocketSpawnPos[2].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(RocketGunSetup.EachRockDelay);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[3].position, RocketGunSetup.RocketSpawnPos[3].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(1);
+        GetComponent<Animation>().CrossFade("AttackModeDetract");
+        yield return new WaitForSeconds(GetComponent<Animation>()["AttackModeDetract"].length * 0.9f);
+        GoRandom();
+
+    }
+
+
+    public virtual void StartCRRocketInitial()
+    {
+        if (AllowCrazyRocket) StartCoroutine(StartRocketMGCraze());else GoRandom();
+    }
+    public virtual IEnumerator StartRocketMGCraze()
+    {
+
+        GetComponent<Animation>()["AttackModeRetract"].weight = 0.5f;
+        GetComponent<Animation>()["AttackModeRetract"].layer = 3;
+        GetComponent<Animation>()["AttackModeRetract"].blendMode = AnimationBlendMode.Blend;
+        GetComponent<Animation>()["AttackModeRetract"].AddMixingTransform(MixedBone.BipTail);
+        GetComponent<Animation>()["AttackModeRetract"].AddMixingTransform(MixedBone.BipFuselage);
+
+        GetComponent<Animation>()["AttackModeDetract"].weight = 0.5f;
+        GetComponent<Animation>()["AttackModeDetract"].layer = 4;
+        GetComponent<Animation>()["AttackModeDetract"].blendMode = AnimationBlendMode.Blend;
+        GetComponent<Animation>()["AttackModeDetract"].AddMixingTransform(MixedBone.BipTail);
+        GetComponent<Animation>()["AttackModeDetract"].AddMixingTransform(MixedBone.BipFuselage);
+
+        GetComponent<Animation>().CrossFade("AttackModeRetract");
+
+        RocketSound.clip = RocketGunSetup.RocketLaunchSound;
+        yield return new WaitForSeconds(GetComponent<Animation>()["AttackModeRetract"].length * 0.9f);
+        RocketGunSetup.RocketFlare.SetActive(true);
+        MachineGunSetup.MGFlare.SetActive(true);
+        yield return new WaitForSeconds(RocketGunSetup.DelayBeforeFire); 
+
+
+        StartShooting(true);
+        RocketGunSetup.RocketFlare.SetActive(false);
+        MachineGunSetup.MGFlare.SetActive(false);
+
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[0].position, RocketGunSetup.RocketSpawnPos[0].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(RocketGunSetup.EachRockDelay);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[1].position, RocketGunSetup.RocketSpawnPos[1].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(RocketGunSetup.EachRockDelay);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[2].position, RocketGunSetup.RocketSpawnPos[2].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(RocketGunSetup.EachRockDelay);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[3].position, RocketGunSetup.RocketSpawnPos[3].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(RocketGunSetup.EachRockDelay);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[0].position, RocketGunSetup.RocketSpawnPos[0].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(RocketGunSetup.EachRockDelay);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[1].position, RocketGunSetup.RocketSpawnPos[1].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(RocketGunSetup.EachRockDelay);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[2].position, RocketGunSetup.RocketSpawnPos[2].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(RocketGunSetup.EachRockDelay);
+        Instantiate(RocketGunSetup.HellFireRocket, RocketGunSetup.RocketSpawnPos[3].position, RocketGunSetup.RocketSpawnPos[3].rotation);
+        RocketSound.Play();
+        yield return new WaitForSeconds(1);
+        StartShooting(false);
+        GetComponent<Animation>().CrossFade("AttackModeDetract");
+        yield return new WaitForSeconds(GetComponent<Animation>()["AttackModeDetract"].length * 0.9f);
+        GoRandom();
+
+    }
+
+    void Main() {
+    }
+}

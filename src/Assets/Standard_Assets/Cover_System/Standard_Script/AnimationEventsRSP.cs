@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+
+[Serializable]
+public class Woff
+{
+	public float ActorMoveTransitionSpeed = 3f;
+
+	public float ActorRotateTransitionSpeed = 9f;
+
+	public Transform[] ActorWaypoint;
+}

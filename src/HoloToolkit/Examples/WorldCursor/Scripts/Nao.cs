@@ -1,0 +1,12 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+
+[Serializable]
+public class Nao
+{
+	public float ActorMoveTransitionSpeed = 3f;
+	public float ActorRotateTransitionSpeed = 9f;
+	public Transform FinalTarget;
+	public Transform[] ActorWaypoint;
+}

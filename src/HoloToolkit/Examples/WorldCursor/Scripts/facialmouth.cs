@@ -1,0 +1,61 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+
+[Serializable]
+public class facialmouth : MonoBehaviour
+{
+	public GameObject DialogueScript;
+	private float[] freqData;
+	private int nSamples = 1024;
+	private int fMax = 24000;
+	private bool talkingnow = false;
+	public int volume = 40;
+	public int frqLow = 200;
+	public int frqHigh = 800;
+	public float DATAREAD = 0;
+	public hahahah TypeOfFaceposer;
+	
+	public virtual float BandVol(float fLow, float fHigh)
+	{
+		fLow = Mathf.Clamp((float)fLow, (float)20, (float)fMax);
+		fHigh = Mathf.Clamp(fHigh, (float)fLow, (float)fMax);
+		GetComponent<AudioSource>().GetSpectrumData(freqData, (int)0, FFTWindow.BlackmanHarris);
+		int n1 = (int)Mathf.Floor((float)(fLow * nSamples / fMax));
+		int n2 = (int)Mathf.Floor((float)(fHigh * nSamples / fMax));
+		float sum = (float)0;
+		int n = n1;
+		while (n <= n2)
+		{
+			sum += (float)(freqData[n]);
+			n += 1;
+		}
+		return sum * (n2 - n1 + 1);
+	}
+	
+	public virtual void Start()
+	{
+		freqData = new float[nSamples];
+	}
+	
+	public virtual void Update()
+	{
+		if (DialogueScript)
+		{
+			float DATACALL = Mathf.Clamp((float)BandVol((float)frqLow, (float)frqHigh) * volume * 2, (float)0, (float)100);
+			DATAREAD = Mathf.Lerp((float)0, DATACALL, (float)(Time.time * 0.1f));
+			if (TypeOfFaceposer == hahahah.UsePritetixFaceposer)
+			{
+				((PritetixFaceposer)DialogueScript.GetComponent(typeof(PritetixFaceposer))).FaceTalking(DATAREAD);
+			}
+			if (TypeOfFaceposer == hahahah.UseGenericFaceposer)
+			{
+				((GenericFaceposer)DialogueScript.GetComponent(typeof(GenericFaceposer))).FaceTalking(DATAREAD);
+			}
+		}
+	}
+	
+	public virtual void Main()
+	{
+	}
+}

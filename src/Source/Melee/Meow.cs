@@ -1,0 +1,19 @@
+using System;
+using UnityScript.Lang;
+
+[Serializable]
+public class Meow
+{
+	public float CameraTransitionSpeed;
+	public float ActorMoveTransitionSpeed;
+	public float ActorRotateTransitionSpeed;
+	public UnityEngine.Transform[] CameraWaypoint;
+	public UnityEngine.Transform[] ActorWaypoint;
+
+	public Meow()
+	{
+		CameraTransitionSpeed = 3f;
+		ActorMoveTransitionSpeed = 3f;
+		ActorRotateTransitionSpeed = 9f;
+	}
+}
