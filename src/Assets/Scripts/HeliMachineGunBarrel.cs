@@ -1,6 +1,34 @@
 using UnityEngine;
 using System.Collections;
 [System.Serializable]
+public class bones
+{
+    public Transform BipRotorA;
+    public Transform BipRotorB;
+    public Transform BipTail;
+    public Transform BipFuselage;
+}
+[System.Serializable]
+public class MGSetup
+{
+    public GameObject MGFlare;
+    public float DelayBeforeFire;
+    public float LengthShooting;
+    public float LengthRest;
+    public int ResetAfterRounds;
+    public int ResetAfterRoundA;
+}
+[System.Serializable]
+public class RocketSetup
+{
+    public GameObject RocketFlare;
+    public float DelayBeforeFire;
+    public float EachRockDelay;
+    public GameObject HellFireRocket;
+    public Transform[] RocketSpawnPos;
+    public AudioClip RocketLaunchSound;
+}
+[System.Serializable]
 public class HeliMachineGunBarrel : MonoBehaviour
 {
     public bool OnStartPlay = false;
@@ -13,7 +41,7 @@ public class HeliMachineGunBarrel : MonoBehaviour
     public MGSetup MachineGunSetup;
     public RocketSetup RocketGunSetup;
 
-    public RatBone[] RotationBone;
+    public RatoBone[] RotationBone;
 
     bool AllowShootingMG = false;
 
@@ -30,7 +58,7 @@ public class HeliMachineGunBarrel : MonoBehaviour
         Component[] allSound = GetComponents(typeof(AudioSource));
         RocketSound = (AudioSource)allSound[1];
 
-        foreach(RatBone i in RotationBone)
+        foreach(RatoBone i in RotationBone)
         {
             i.DumA = new GameObject("DummyA for" + i.Bone.transform.name);
             i.DumB = new GameObject("DummyB for" + i.Bone.transform.name);
@@ -61,7 +89,7 @@ public class HeliMachineGunBarrel : MonoBehaviour
     {
         if (AllowShootingMG && Target != null)((GenericAIWeapon)transform.GetComponentInChildren(typeof(GenericAIWeapon))).FireME(Target.position);
 
-        foreach (RatBone i in RotationBone) if (Target != null)
+        foreach (RatoBone i in RotationBone) if (Target != null)
             {
                 i.DumB.transform.position = i.Bone.transform.position;
                 i.DumC.transform.position = Target.position;

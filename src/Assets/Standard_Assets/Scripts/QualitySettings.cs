@@ -8,6 +8,7 @@ public class QualitySettings : MonoBehaviour
 
     public virtual void OnMouseUp ()
     {
+        UnityEngine.QualitySettings.SetQualityLevel(QualityValue);
     }
 
     public virtual void Main ()
