@@ -39,7 +39,7 @@ namespace UnityEngine
 			loadedLevelName = name;
 			foreach (var g in Engine.Objects().Where(g => g.transform.parent == null)) Object.Destroy(g);
 		}
-		internal static void Reset() { loadedLevel = 0; loadedLevelName = null; quitRequested = false; }
+		internal static void Reset() { loadedLevel = 0; loadedLevelName = null; quitRequested = false; levels = new string[0]; }
 	}
 
 	public class TextAsset : Object

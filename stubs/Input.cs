@@ -49,12 +49,6 @@ namespace UnityEngine
 		internal static void SendMouseEvents()
 		{
 			var now = UnderMouse();
-			if (hover != now)
-			{
-				if (hover) hover.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
-				hover = now;
-				if (now) now.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
-			}
 			if (GetMouseButtonDown(0) && now)
 			{
 				pressed = now;
@@ -65,6 +59,12 @@ namespace UnityEngine
 				var p = pressed;
 				pressed = null;
 				p.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+			}
+			if (hover != now)
+			{
+				if (hover) hover.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
+				hover = now;
+				if (now) now.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 
