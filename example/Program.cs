@@ -183,7 +183,7 @@ for (int frame = 0; frame < 500 && health; frame++)
 	Input.mousePosition = camera.WorldToScreenPoint(health.transform.Find("Hitbox").position);
 	Input.SetMouseButton(0, true);
 	Engine.RunFrames(1);
-	if (health && health.hitPoints != last) Console.WriteLine("Enemy hit points: " + (last = health.hitPoints));
+	if (health.hitPoints != last) Console.WriteLine("Enemy hit points: " + (last = health.hitPoints));
 }
 Input.SetMouseButton(0, false);
 Engine.RunFrames(1);
