@@ -61,17 +61,24 @@ namespace UnityEngine
 			Array.Clear(samples, 0, samples.Length);
 			if (!isPlaying || !clip || clip.samples == null) return;
 			int n = samples.Length * 2, start = (int)(time * clip.frequency);
+			// The windowed samples and the DFT's cos/sin table, worked out once per call.
+			double[] xw = new double[n], cos = new double[n], sin = new double[n];
+			for (int i = 0; i < n; i++)
+			{
+				int at = start + i;
+				double x = at < clip.samples.Length ? clip.samples[at] : 0;
+				double a = 2 * Math.PI * i / (n - 1);
+				xw[i] = x * (0.35875 - 0.48829 * Math.Cos(a) + 0.14128 * Math.Cos(2 * a) - 0.01168 * Math.Cos(3 * a));
+				cos[i] = Math.Cos(2 * Math.PI * i / n);
+				sin[i] = Math.Sin(2 * Math.PI * i / n);
+			}
 			for (int k = 0; k < samples.Length; k++)
 			{
 				double re = 0, im = 0;
-				for (int i = 0; i < n; i++)
+				for (int i = 0, m = 0; i < n; i++, m = m + k < n ? m + k : m + k - n)
 				{
-					int at = start + i;
-					double x = at < clip.samples.Length ? clip.samples[at] : 0;
-					double a = 2 * Math.PI * i / (n - 1);
-					double w = 0.35875 - 0.48829 * Math.Cos(a) + 0.14128 * Math.Cos(2 * a) - 0.01168 * Math.Cos(3 * a);
-					re += x * w * Math.Cos(2 * Math.PI * k * i / n);
-					im -= x * w * Math.Sin(2 * Math.PI * k * i / n);
+					re += xw[i] * cos[m];
+					im -= xw[i] * sin[m];
 				}
 				samples[k] = (float)(Math.Sqrt(re * re + im * im) / n) * volume;
 			}
