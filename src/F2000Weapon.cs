@@ -58,6 +58,7 @@ public class F2000Weapon : MonoBehaviour
 	private Vector3 TargetDir;
 	private int M = 1;
 	private bool MainBulletDepleted = false;
+	private int a = 1;
 	
 	private RaycastHit vhit;
 	
@@ -407,7 +408,6 @@ public class F2000Weapon : MonoBehaviour
 		{
 			if (!MainBulletDepleted)
 			{
-				var a = 1;
 				if (a == 1)
 				{
 					StartCoroutine(ChangeToPistol());

@@ -59,7 +59,7 @@ public class CharacterDamagePlayer : MonoBehaviour
 
             if (Time.time > lastDamageTime + 2)
             {
-                hitPoints += RegeneratePoint;
+                hitPoints = Mathf.Min(hitPoints + RegeneratePoint, PrivatehitPoints);
 
                 yield return 0;
 

@@ -263,7 +263,7 @@ public void HitEffect (RaycastHit hit) {
 									hit.collider.SendMessage ("HitMe", hit, SendMessageOptions.DontRequireReceiver);
 				}
 
-								Vector3 hitPoint = hit.transform.position;
+								Vector3 hitPoint = hit.point - Camera.main.transform.position;
 								GameObject.Find ("RicochetManager").GetComponent<RicochetManager> ().Hitit (hit);
 
 				                F2000Script.BulletDist = hit.distance * 0.5f;
