@@ -1,6 +1,7 @@
 // Stand-in for Unity: physics with box colliders (axis-aligned in world space, scaled by the transform), Raycast,
-// OverlapSphere, rigidbodies moved each fixed step (velocity, gravity) and the contact messages OnTriggerEnter,
-// OnTriggerStay and OnCollisionEnter when colliders begin or go on overlapping.
+// OverlapSphere, rigidbodies moved each fixed step (velocity, gravity; a body stops where it meets a solid collider and
+// rests there, without bounce) and the contact messages OnTriggerEnter, OnTriggerStay and OnCollisionEnter when colliders
+// begin or go on overlapping.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -152,7 +153,7 @@ namespace UnityEngine
 			foreach (var body in Engine.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents(typeof(Rigidbody))).Cast<Rigidbody>())
 			{
 				if (body.isKinematic) continue;
-				if (body.useGravity) body.velocity += gravity * Time.fixedStep;
+				if (body.useGravity && !touching.Any(p => Solid(p, body))) body.velocity += gravity * Time.fixedStep;
 				body.transform.position += body.velocity * Time.fixedStep;
 			}
 			var all = Colliders().ToList();
@@ -170,11 +171,19 @@ namespace UnityEngine
 				else if (trigger) { Contact(a, "OnTriggerEnter", b); Contact(b, "OnTriggerEnter", a); }
 				else
 				{
+					foreach (var r in new[] { a.attachedRigidbody, b.attachedRigidbody }) if (r && Solid((a, b), r)) r.velocity = Vector3.zero;
 					Contact(a, "OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b });
 					Contact(b, "OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a });
 				}
 			}
 			touching = now;
+		}
+
+		// A contact of two solid colliders of different bodies, one of them the given body.
+		static bool Solid((Collider a, Collider b) p, Rigidbody r)
+		{
+			Rigidbody ra = p.a.attachedRigidbody, rb = p.b.attachedRigidbody;
+			return !p.a.isTrigger && !p.b.isTrigger && ra != rb && (ra == r || rb == r);
 		}
 
 		static void Contact(Collider c, string message, object other)

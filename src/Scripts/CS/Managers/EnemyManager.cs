@@ -166,9 +166,9 @@ public class ZoningFrequent : MonoBehaviour
 		}
 		PlayerActionStuff.InZoneCoverGUI.ActionScript = PlayerActionStuff.NextCoverSystem;
 		PlayerActionStuff.InZoneGUI.SetActive(true);
-		StartCoroutine(PlayerActionStuff.InZoneCoverGUI.warming());
+		PlayerActionStuff.InZoneCoverGUI.StartCoroutine(PlayerActionStuff.InZoneCoverGUI.warming());
 		PlayerActionStuff.NextCoverSystem.Starting();
-		StartCoroutine(PlayerActionStuff.NextShootingScript.Starting());
+		PlayerActionStuff.NextShootingScript.StartCoroutine(PlayerActionStuff.NextShootingScript.Starting());
 
 		if ((bool)PlayerActionStuff.CoverPositionInArea)
 		{
