@@ -17,7 +17,6 @@ namespace UnityEngine
 		static List<(MonoBehaviour owner, string method, float at, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
 		static List<(Object obj, float at)> destroys = new List<(Object, float)>();
 		static Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
-		public static int frameCount { get; private set; }
 
 		internal static void Register(GameObject g) { scene.Add(g); }
 		internal static IEnumerable<GameObject> Objects() { return scene.Where(g => !g.destroyed && !g.transform.root.gameObject.asset).ToList(); }
@@ -34,7 +33,6 @@ namespace UnityEngine
 		{
 			foreach (var g in scene) g.destroyed = true;
 			scene.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
-			frameCount = 0;
 			Time.Reset();
 			AudioListener.volume = 1f;
 			QualitySettings.antiAliasing = 0;
@@ -55,7 +53,6 @@ namespace UnityEngine
 
 		static void Frame()
 		{
-			frameCount++;
 			Time.Advance();
 			Input.BeginFrame();
 			foreach (var mb in Live()) Wake(mb);
