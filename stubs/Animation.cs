@@ -56,7 +56,7 @@ namespace UnityEngine
 
 		internal static void Advance()
 		{
-			foreach (var a in Engine.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents(typeof(Animation))).Cast<Animation>())
+			foreach (var a in Engine.Active<Animation>())
 				foreach (var s in a.playing.ToList())
 				{
 					s.time += Time.deltaTime;

@@ -44,7 +44,7 @@ namespace UnityEngine
 
 		internal static void Advance()
 		{
-			foreach (var s in Engine.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents(typeof(AudioSource))).Cast<AudioSource>())
+			foreach (var s in Engine.Active<AudioSource>())
 			{
 				if (!s.isPlaying || !s.clip) continue;
 				s.time += Time.fixedStep;

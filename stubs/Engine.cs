@@ -46,10 +46,12 @@ namespace UnityEngine
 		public static void RunSeconds(float seconds) { RunFrames((int)Math.Ceiling(seconds / Time.fixedStep - 1e-3)); }
 		public static void RunFrames(int frames) { for (int i = 0; i < frames; i++) Frame(); }
 
-		static IEnumerable<MonoBehaviour> Live()
+		// The components of a type on the scene's active objects.
+		internal static List<T> Active<T>() where T : Component
 		{
-			return Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()).ToList();
+			return Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents(typeof(T))).Cast<T>().ToList();
 		}
+		static List<MonoBehaviour> Live() { return Active<MonoBehaviour>(); }
 
 		static void Frame()
 		{

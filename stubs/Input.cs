@@ -70,8 +70,7 @@ namespace UnityEngine
 
 		static GameObject UnderMouse()
 		{
-			var gui = Engine.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents(typeof(GUIElement)))
-				.Cast<GUIElement>().Where(e => e.enabled && e.HitTest(mousePosition)).OrderByDescending(e => e.transform.position.z).FirstOrDefault();
+			var gui = Engine.Active<GUIElement>().Where(e => e.enabled && e.HitTest(mousePosition)).OrderByDescending(e => e.transform.position.z).FirstOrDefault();
 			if (gui) return gui.gameObject;
 			var cam = Camera.main;
 			RaycastHit hit;

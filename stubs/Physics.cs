@@ -88,7 +88,7 @@ namespace UnityEngine
 
 		static IEnumerable<Collider> Colliders()
 		{
-			return Engine.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents(typeof(Collider))).Cast<Collider>().Where(c => c.enabled);
+			return Engine.Active<Collider>().Where(c => c.enabled);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
@@ -149,7 +149,7 @@ namespace UnityEngine
 
 		internal static void Step()
 		{
-			foreach (var body in Engine.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents(typeof(Rigidbody))).Cast<Rigidbody>())
+			foreach (var body in Engine.Active<Rigidbody>())
 			{
 				if (body.isKinematic) continue;
 				if (body.useGravity && !touching.Any(p => Solid(p, body))) body.velocity += gravity * Time.fixedStep;
