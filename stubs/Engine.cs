@@ -1,7 +1,7 @@
 // Stand-in for Unity: the player loop. The host builds a scene (new GameObject, AddComponent), then calls
 // Engine.RunFrames / Engine.RunSeconds; Engine.Clear empties the scene and resets time, input and the engine's statics.
-// Each frame: time, input and OnMouse* events, Main()+Awake+OnEnable, Start, FixedUpdate and physics, Update,
-// LateUpdate, OnGUI, then coroutines, invokes and destroys. Also messages, Instantiate and Destroy.
+// Each frame: time, input and OnMouse* events, Main()+Awake+OnEnable, Start, FixedUpdate and physics, Update, the
+// coroutines started before this frame, LateUpdate, OnGUI, then invokes and destroys. Also messages, Instantiate and Destroy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,6 +56,7 @@ namespace UnityEngine
 		static void Frame()
 		{
 			Time.Advance();
+			var waiting = coroutines.ToList();
 			Input.BeginFrame();
 			foreach (var mb in Live()) Wake(mb);
 			foreach (var mb in Live())
@@ -68,12 +69,12 @@ namespace UnityEngine
 			Each("FixedUpdate");
 			Physics.Step();
 			Each("Update");
+			RunCoroutines(waiting);
 			Each("LateUpdate");
 			GUI.BeginFrame();
 			Each("OnGUI");
 			AudioSource.Advance();
 			Animation.Advance();
-			RunCoroutines();
 			RunInvokes();
 			RunDestroys();
 		}
@@ -165,9 +166,9 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		static void RunCoroutines()
+		static void RunCoroutines(List<Coroutine> waiting)
 		{
-			foreach (var co in coroutines.ToList())
+			foreach (var co in waiting)
 			{
 				if (co.done) continue;
 				if (!co.owner || !co.owner.gameObject.activeInHierarchy) { co.done = true; continue; }
@@ -302,7 +303,7 @@ namespace UnityEngine
 					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
 						f.SetValue(dst, CopyValue(f.GetValue(src), map));
 			if (src is Behaviour sb) ((Behaviour)dst).enabledSilently = sb.enabled;
-			CopyEngineValues(src, dst);
+			CopyEngineValues(src, dst, map);
 		}
 
 		static object CopyValue(object v, Dictionary<object, object> map)
@@ -331,26 +332,33 @@ namespace UnityEngine
 			return v;
 		}
 
-		// The engine's own components keep their values in a clone (colliders, renderers, audio, ...).
-		static void CopyEngineValues(object src, object dst)
+		// The engine's own components keep their values in a clone (colliders, renderers, audio, ...), with their own lists,
+		// animation states and materials; assets stay shared and references inside the clone point at the clone.
+		static void CopyEngineValues(object src, object dst, Dictionary<object, object> map)
 		{
 			for (var t = src.GetType(); t != null && t != typeof(Component); t = t.BaseType)
 				if (t.Assembly == typeof(Engine).Assembly && t != typeof(MonoBehaviour) && t != typeof(Behaviour))
 					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						f.SetValue(dst, f.FieldType.IsValueType || f.FieldType == typeof(string) || typeof(Object).IsAssignableFrom(f.FieldType) ? f.GetValue(src) : CloneEngineValue(f.GetValue(src)));
+						f.SetValue(dst, CloneEngineValue(f.GetValue(src), map));
 		}
 
-		static object CloneEngineValue(object v)
+		static object CloneEngineValue(object v, Dictionary<object, object> map)
 		{
-			if (v is Array a) return a.Clone();
-			if (v is ICloneable c) return c.Clone();
-			if (v is IDictionary d && v.GetType().IsGenericType)
-			{
-				var n = (IDictionary)Activator.CreateInstance(v.GetType());
-				foreach (DictionaryEntry e in d) n[e.Key] = e.Value;
-				return n;
-			}
-			return v;
+			if (v == null || v is string || v.GetType().IsValueType) return v;
+			if (map.TryGetValue(v, out var done)) return done;
+			if (v is Object && !(v is Material)) return v;
+			var n = v is Array a ? Array.CreateInstance(a.GetType().GetElementType(), a.Length)
+				: v is ICollection ? Activator.CreateInstance(v.GetType())
+				: v.GetType().Assembly == typeof(Engine).Assembly ? System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(v.GetType()) : v;
+			map[v] = n;
+			if (v is Array array) for (int i = 0; i < array.Length; i++) ((Array)n).SetValue(CloneEngineValue(array.GetValue(i), map), i);
+			else if (v is IDictionary d) foreach (DictionaryEntry e in d) ((IDictionary)n)[e.Key] = CloneEngineValue(e.Value, map);
+			else if (v is IList list) foreach (var e in list) ((IList)n).Add(CloneEngineValue(e, map));
+			else if (n != v)
+				for (var t = v.GetType(); t != null; t = t.BaseType)
+					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						f.SetValue(n, CloneEngineValue(f.GetValue(v), map));
+			return n;
 		}
 	}
 }

@@ -299,11 +299,12 @@ public class CombatTests : SceneTest
 		Run(0.6f);
 		Assert.Equal(at, g.transform.position); // it lies where it landed
 		Assert.Null(Find("Explosion(Clone)"));
+		var hp = player.hitPoints; // the soldier's shots before the blast
 		Run(0.3f);
 		Near(at.x, at.y, at.z, Find("Explosion(Clone)").transform);
 		var hitbox = Kid(p.transform, "PlayerHitbox").GetComponent<Collider>();
-		Assert.Equal(1000 - 110 * (1 - Vector3.Distance(hitbox.ClosestPointOnBounds(at), at) / 5), player.hitPoints, 3);
-		var hp = player.hitPoints;
+		Assert.Equal(hp - 110 * (1 - Vector3.Distance(hitbox.ClosestPointOnBounds(at), at) / 5), player.hitPoints, 3);
+		hp = player.hitPoints;
 		Run(8); // it aims and fires, takes cover or throws grenades
 		Assert.True(player.hitPoints < hp);
 		Hit(Kid(ai1.Actor.transform, "Hitbox"), 100);

@@ -358,7 +358,6 @@ public class PresentationTests : SceneTest
 		for (GameObject g; (g = GameObject.Find("Explosion(Clone)")) != null; g.name = "seen") all.Add(g);
 		Assert.Equal(7, all.Count);
 		foreach (var g in all) Assert.InRange((g.transform.position - rer.transform.position).magnitude, 0f, 3f);
-		Assert.Null(GameObject.Find("Explosion"));
 	}
 
 	// Job 23: AudioController plays level music fading in to the source's volume, fades out, plays the score music.

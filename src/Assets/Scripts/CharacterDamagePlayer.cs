@@ -59,7 +59,7 @@ public class CharacterDamagePlayer : MonoBehaviour
 
             if (Time.time > lastDamageTime + 2)
             {
-                hitPoints = Mathf.Min(hitPoints + RegeneratePoint, PrivatehitPoints);
+                hitPoints += RegeneratePoint;
 
                 yield return 0;
 
