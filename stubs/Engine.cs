@@ -346,15 +346,15 @@ namespace UnityEngine
 		{
 			if (v == null || v is string || v.GetType().IsValueType) return v;
 			if (map.TryGetValue(v, out var done)) return done;
-			if (v is Object && !(v is Material)) return v;
+			bool collection = v is IList || v is IDictionary;
+			if ((v is Object && !(v is Material)) || (!collection && v.GetType().Assembly != typeof(Engine).Assembly)) return v;
 			var n = v is Array a ? Array.CreateInstance(a.GetType().GetElementType(), a.Length)
-				: v is ICollection ? Activator.CreateInstance(v.GetType())
-				: v.GetType().Assembly == typeof(Engine).Assembly ? System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(v.GetType()) : v;
+				: collection ? Activator.CreateInstance(v.GetType()) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(v.GetType());
 			map[v] = n;
 			if (v is Array array) for (int i = 0; i < array.Length; i++) ((Array)n).SetValue(CloneEngineValue(array.GetValue(i), map), i);
 			else if (v is IDictionary d) foreach (DictionaryEntry e in d) ((IDictionary)n)[e.Key] = CloneEngineValue(e.Value, map);
 			else if (v is IList list) foreach (var e in list) ((IList)n).Add(CloneEngineValue(e, map));
-			else if (n != v)
+			else
 				for (var t = v.GetType(); t != null; t = t.BaseType)
 					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						f.SetValue(n, CloneEngineValue(f.GetValue(v), map));
