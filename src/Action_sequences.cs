@@ -27,7 +27,7 @@ public class Action_sequences : MonoBehaviour {
 		FaceToTargetOnlyTemp = MoveToPosition.FaceToTargetOnly;
 		
 		if(!string.IsNullOrEmpty(ActionAnimation.PreIdleAnimation) &&
-			!string.IsNullOrEmpty(ActionAnimation.PostIdleAnimation))
+			string.IsNullOrEmpty(ActionAnimation.PostIdleAnimation))
 			ActionAnimation.PostIdleAnimation = ActionAnimation.PreIdleAnimation;
 			
 		if (OnStartPlay) {
@@ -159,7 +159,7 @@ public class Action_sequences : MonoBehaviour {
 	}
 	
 	IEnumerator PostAction() {
-		if(ActionAnimation.DoAction && TargetActor != null)
+		if(ActionAnimation.DoAction && !string.IsNullOrEmpty(ActionAnimation.ActionAnimation) && TargetActor != null)
 			yield return new WaitForSeconds(TargetActor.GetComponent<Animation>()[ActionAnimation.ActionAnimation].length);
 		if(!string.IsNullOrEmpty(ActionAnimation.PostIdleAnimation) && TargetActor != null)
 			TargetActor.GetComponent<Animation>().CrossFade(ActionAnimation.PostIdleAnimation);
@@ -186,7 +186,7 @@ public class Action_sequences : MonoBehaviour {
 	}
 	
 	IEnumerator Triggerme() {
-		if(ActionAnimation.DoAction && TargetActor != null)
+		if(ActionAnimation.DoAction && !string.IsNullOrEmpty(ActionAnimation.ActionAnimation) && TargetActor != null)
 			yield return new WaitForSeconds(TargetActor.GetComponent<Animation>()[ActionAnimation.ActionAnimation].length);
 		if (NextScript.Trigger) {
 			NextScript.AffectedGameObject.SendMessage(NextScript.FunctionToCall, SendMessageOptions.DontRequireReceiver);
@@ -212,7 +212,7 @@ public class Action_sequences : MonoBehaviour {
 			}
 		}
 		
-		if(ActionAnimation.DoAction && TargetActor != null)
+		if(ActionAnimation.DoAction && !string.IsNullOrEmpty(ActionAnimation.ActionAnimation) && TargetActor != null)
 			yield return new WaitForSeconds(TargetActor.GetComponent<Animation>()[ActionAnimation.ActionAnimation].length);
 		if (NextScript.Trigger) {
 			NextScript.AffectedGameObject.SendMessage(NextScript.FunctionToCall, SendMessageOptions.DontRequireReceiver);

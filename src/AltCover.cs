@@ -156,7 +156,7 @@ public class AltCover : MonoBehaviour
 			PlayerAnimationData animationData = (PlayerAnimationData)(object)GameObject.Find("Pritetix").GetComponentInChildren(typeof(PlayerAnimationData));
 			if (!this.WarmUp)
 			{
-				if (Input.GetMouseButtonDown(0) && this.SwapGUI.HitTest(Input.mousePosition) && this.SwapGUI.enabled)
+				if (Input.GetMouseButtonDown(0) && this.SwapGUI && this.SwapGUI.HitTest(Input.mousePosition) && this.SwapGUI.enabled)
 				{
 					this.SwapPosition();
 					this.safety = false;
@@ -430,7 +430,10 @@ public class AltCover : MonoBehaviour
 
 	public virtual void TransitionTime()
 	{
-		this.SwapGUI.enabled = false;
+		if (this.SwapGUI)
+		{
+			this.SwapGUI.enabled = false;
+		}
 		this.WarmUp = true;
 	}
 

@@ -586,7 +586,8 @@ public class F2000Weapon : MonoBehaviour
 		bulletsLeft = bulletsPerClip;
 		totalBullets = bulletsPerClip * clips;
 		
-		MainBulletDepleted = true;
+		MainBulletDepleted = WeaponNum == 0;
+		this.a = 1;
 		
 		
 		AnimationStatusUpdate();

@@ -49,7 +49,7 @@ public class FreeRoamCamera : MonoBehaviour {
     public void ChangeHeading(float aVal){
         mHdg = mHdg + aVal;
 
-        WrapAngle(mHdg);
+        WrapAngle(ref mHdg);
 
         transform.localEulerAngles = new Vector3(mPitch, mHdg, 0.0f);
     }
@@ -57,12 +57,12 @@ public class FreeRoamCamera : MonoBehaviour {
     public void ChangePitch(float aVal){
         mPitch = mPitch + aVal;
 
-        WrapAngle(mPitch);
+        WrapAngle(ref mPitch);
 
         transform.localEulerAngles = new Vector3(mPitch, mHdg, 0.0f);
     }
 
-    public void WrapAngle(float angle) {
+    public void WrapAngle(ref float angle) {
         if(angle < -360)
             angle += 360;
         if(angle > 360)

@@ -9,6 +9,9 @@ public class TagAllChildren : MonoBehaviour
     {
         Component[] backupComs;
 
+        if (ParentObj == null)
+            return;
+
         backupComs = ParentObj.GetComponentsInChildren(typeof(Transform));
 
         foreach(Transform ChildObj in backupComs)

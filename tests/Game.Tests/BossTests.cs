@@ -209,8 +209,7 @@ public class BossTests : SceneTest
 		var drohnes = Take("Drohne(Clone)");
 		Assert.Equal(new[] { new Vector3(-2, 1, 0), new Vector3(2, 1, 0) }, drohnes.ConvertAll(d => d.transform.position));
 
-		tank.AllowCannon = true;
-		tank.DelayAfterFireCannon = 100;
+		tank.AllowCannon = false; // with the drohnes non-stop it has nothing left to pick
 		tank.gameObject.SendMessage("DrohneNonStop");
 		Object.Destroy(drohnes[0]);
 		Engine.RunFrames(2);
@@ -269,6 +268,9 @@ public class BossTests : SceneTest
 		Assert.True(rs.RocketFlare.activeSelf && !GameObject.Find("Rocket(Clone)"));
 		Run(2);
 		Assert.Equal(new[] { 3f, 4, 5, 6, 3, 4, 5, 6 }, Take("Rocket(Clone)").ConvertAll(r => r.transform.position.x));
+		heli.AllowRocket = false; // every mode off: it stops picking
+		Run(4);
+		Assert.True(Take("Rocket(Clone)").Count == 0 && !mgs.MGFlare.activeSelf && !rs.RocketFlare.activeSelf);
 	}
 
 	[Fact]
@@ -457,6 +459,10 @@ public class BossTests : SceneTest
 		Assert.True(!door.SourceBeam.enabled && !door.LaserMuzzle.activeSelf && player.hitPoints == 60);
 
 		TrapLaser trap = Laser<TrapLaser>(player, out hit);
+		trap.StartAtEarly = false; // not fired yet: no beam, no hits
+		Run(0.5f);
+		Assert.True(!trap.SourceBeam.enabled && !hit.activeSelf && player.hitPoints == 60);
+		trap.FiringFunc();
 		var wall = new GameObject("Wall");
 		wall.transform.position = new Vector3(0, 0, -2);
 		Box(wall, new Vector3(4, 4, 0.2f));

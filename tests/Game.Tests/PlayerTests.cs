@@ -241,6 +241,8 @@ public class PlayerTests : SceneTest
 		BuildPlayerWithAmmo();
 		Engine.RunSeconds(2.1f);
 		Assert.Equal("30/60", reloadText.text);
+		gun.StartCoroutine(gun.ChangeWeapon(1)); // a weapon change: running out still falls back to the pistol
+		Engine.RunSeconds(0.6f);
 		gun.bulletsLeft = 1; // empty magazine reloads
 		gun.Fire();
 		Assert.Equal("0/60", reloadText.text);
@@ -366,6 +368,7 @@ public class PlayerTests : SceneTest
 		At(player.transform, 1, 0, 0);
 		At(cam.transform, 0, 1.5f, -4);
 
+		alt.SwapGUI = null; // from here without a swap button
 		Hold(Screen(0.1f, 0.5f), 1); // swapfront: the zone moves on after 3 s
 		Engine.RunSeconds(4f);
 		Assert.True(!hud.activeSelf && anim.IsPlaying("Run"));

@@ -89,9 +89,16 @@ public class ProgressTests : SceneTest
 	public void Job12_TimerRollsOverTimeScoreIsZeroPastMaximumAndLevelOnlyUnlocksUpward()
 	{
 		SetInt("UnlockedLevel", 5);
+		SetString("BestTimeLevel_1", "0:0:9:50"); // an earlier, faster run
 		var save = Results(3, 5);
 		save.WeaponUnlocker.UnlockWeapon = false;
 		Engine.RunSeconds(2.1f);
+		var speed = Add<GameSpeed>("GameSpeed");
+		speed.ChangeTimer(0.25f); // half a hundredth a frame: 4 s of frames are 1 s of the level
+		Engine.RunSeconds(4);
+		Assert.StartsWith("0:0:1:", save.Timer.TimerText.text);
+		speed.ChangeTimer(1);
+		Engine.RunFrames(1);
 		save.Timer.Minutes = save.Timer.Seconds = 59;
 		save.Timer.Miliseconds = 98;
 		save.Timer.PrivateSecond = 6;
@@ -101,7 +108,7 @@ public class ProgressTests : SceneTest
 		save.ShowScore();
 		Engine.RunSeconds(5.1f);
 		Assert.Equal("=0 100", save.SecondGUI.TimerB.text + " " + save.SecondGUI.OverallScore.text);
-		Assert.Equal("2 5 False", GetInt("Money") + " " + GetInt("UnlockedLevel") + " " + HasKey("M4Unlocked"));
+		Assert.Equal("2 5 False 0:0:9:50", GetInt("Money") + " " + GetInt("UnlockedLevel") + " " + HasKey("M4Unlocked") + " " + GetString("BestTimeLevel_1"));
 	}
 
 	// A kill popup over an enemy: "+$N" and N more Money when the game is paid, "DEAD!" when it is free.

@@ -364,9 +364,16 @@ public class ScriptingTests : SceneTest
 		voice.Play();
 		mouth.DialogueScript = face.gameObject;
 		Engine.RunSeconds(0.1f);
-		Assert.True(face.GetBlendShapeWeight(12) > 0);
+		float loud = face.GetBlendShapeWeight(12);
+		Assert.True(loud > 0);
 		Engine.RunSeconds(0.3f);
 		Assert.Equal(0f, face.GetBlendShapeWeight(12));
+		// A voice a fifth as loud opens the mouth less: the band's average volume, below the clamp.
+		voice.clip = Voice("soft", 0.2f, 0.2f);
+		for (int i = 0; i < voice.clip.samples.Length; i++) voice.clip.samples[i] *= 0.2f;
+		voice.Play();
+		Engine.RunSeconds(0.1f);
+		Assert.InRange(face.GetBlendShapeWeight(12), 0.01f * loud, 0.5f * loud);
 	}
 
 	[Fact]
@@ -394,13 +401,13 @@ public class ScriptingTests : SceneTest
 	public void ActionSequenceWalksRunsTurnsActsAndCallsTheNextStep()
 	{
 		var actor = new GameObject("Kamen");
-		var anim = Anim(actor, "Idle", "Walk", "Run", "Act");
+		var anim = Anim(actor, "Idle", "Walk", "Run", "Act", "Wait");
 		var sink = Add<Sink>("Director");
 		var second = Step("Step2", new Vector3(3, 0, 2), actor, new MoveBehaviour { Instant = true }, new ActionKamen(),
 			new TriggerActionSequence { Trigger = true, AffectedGameObject = sink.gameObject, FunctionToCall = "Done", DestroyUponTrigger = true });
 		second.transform.rotation = Quaternion.Euler(0, 90, 0);
 		var first = Step("Step1", new Vector3(0, 0, 2), actor, new MoveBehaviour { Walk = true },
-			new ActionKamen { DoAction = true, SmoothTransitionAction = true, ActionAnimation = "Act", WalkAnimation = "Walk", PostIdleAnimation = "Idle" },
+			new ActionKamen { DoAction = true, SmoothTransitionAction = true, ActionAnimation = "Act", WalkAnimation = "Walk", PreIdleAnimation = "Wait", PostIdleAnimation = "Idle" },
 			new TriggerActionSequence { Trigger = true, AffectedGameObject = second.gameObject, FunctionToCall = "DoAction" });
 		first.OnStartPlay = true;
 		Engine.RunSeconds(0.2f);
@@ -414,7 +421,7 @@ public class ScriptingTests : SceneTest
 		Engine.RunSeconds(0.6f);
 		Near(new Vector3(3, 0, 2), actor.transform.position);
 		Assert.True(actor.transform.rotation == second.transform.rotation);
-		Assert.True(anim.IsPlaying("Idle"));
+		Assert.True(anim.IsPlaying("Idle") && !anim.IsPlaying("Wait")); // its own post-idle, not the pre-idle
 		Assert.Equal(new[] { "Done" }, sink.got);
 		Assert.True(second == null);
 

@@ -27,7 +27,7 @@ public class CharacterDamage : MonoBehaviour
 
         hitPoints -= damage;
         
-        if(Time.time > gotHitTimer && painBig != null && painLittle != null) {
+        if(Time.time > gotHitTimer && painBig != null && painLittle != null && painBig.Length > 0 && painLittle.Length > 0) {
             if (hitPoints >= OriHitpoints / 2)
             {
                 GetComponent<AudioSource>().clip = painBig[Random.Range(0, painBig.Length)];

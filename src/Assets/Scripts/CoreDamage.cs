@@ -17,6 +17,7 @@ public class CoreDamage : MonoBehaviour
     public hptrig HealthCondition;
 
     private float PrivatehitPoints;
+    private float PrivateShake;
     private float damagetaken;
     private float alpha = 0.5f;
     private Vector3 originPosition;
@@ -44,6 +45,7 @@ public class CoreDamage : MonoBehaviour
     public virtual void Start()
     {
         PrivatehitPoints = hitPoints;
+        PrivateShake = Shake;
         originPosition = GlowEyes[0].localScale;
         if (StartVulnerable)
             StartCoroutine(WarmupCore());
@@ -67,7 +69,7 @@ public class CoreDamage : MonoBehaviour
         if (damagetaken < 0) damagetaken = (float)0;
 
         //Changing the Environtment and Animating it!
-        float Shakemath = damagetaken * (MaxShake - Shake);
+        float Shakemath = damagetaken * (MaxShake - PrivateShake);
         float math = MaxShake - Shakemath;
         Shake = math;
 

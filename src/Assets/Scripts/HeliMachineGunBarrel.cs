@@ -132,6 +132,7 @@ public class HeliMachineGunBarrel : MonoBehaviour
     public virtual void AllowingCrazy() {AllowCrazyRocket = true;}
     public virtual void GoRandom()
     {
+        if (!AllowMG && !AllowRocket && !AllowCrazyRocket) return;
         RandomMode[Random.Range(0,RandomMode.Length)]();
     }
     public virtual void StartMGInitial()

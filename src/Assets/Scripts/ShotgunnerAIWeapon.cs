@@ -55,8 +55,8 @@ public class ShotgunnerAIWeapon : MonoBehaviour
             return;
         if (!this.ShootAlready && this.bulletsLeft != 0)
         {
-            this.StartCoroutine(FireOneShot());  
             spawnPoint.LookAt(Meme) ;
+            this.StartCoroutine(FireOneShot());  
 
             this.ShootAlready =true; 
         } 
@@ -99,7 +99,8 @@ public class ShotgunnerAIWeapon : MonoBehaviour
                         Transform HitBlood = Instantiate (BloodhitParticles) ;
                         HitBlood.transform.position = hit.point ; 
                         HitBlood.transform.rotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
-                    } else if (hit.collider.tag != TargetTagsForBlood[i2])
+                        break;
+                    } else if (i2 == TargetTagsForBlood.Length - 1)
                     {
                         Transform HitSmoke = Instantiate (hitParticles) ;
                         HitSmoke.transform.position = hit.point ; 

@@ -47,7 +47,7 @@ public class TrapLaser : MonoBehaviour
         RaycastHit h = new RaycastHit() ;
         Physics.Raycast (Source.transform.position,Source.transform.forward,out h,Mathf.Infinity,laserlayerMask);
 
-        if (h.collider != null) 
+        if (h.collider != null && SourceBeam.enabled) 
         {
             SourceBeam.SetPosition (1, Vector3.forward * h.distance);
 

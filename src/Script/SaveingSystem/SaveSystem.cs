@@ -31,6 +31,8 @@ public class jam
     public int Hours;
     [HideInInspector]
     public float PrivateSecond;
+    [HideInInspector]
+    public float PrivateMiliseconds;
 
     public jam ()
     {
@@ -103,7 +105,9 @@ public class SaveSystem : MonoBehaviour
         if (warmup)
         {
             Timer.TimerText.text = Timer.Hours + ":" + Timer.Minutes + ":" + Timer.Seconds + ":" + Timer.Miliseconds;
-            Timer.Miliseconds = (int) (Timer.Miliseconds + Time.deltaTime * 100);
+            float Miliseconds = Timer.Miliseconds + Timer.PrivateMiliseconds + Time.deltaTime * 100;
+            Timer.Miliseconds = (int) Miliseconds;
+            Timer.PrivateMiliseconds = Miliseconds - Timer.Miliseconds;
             while (Timer.Miliseconds >= 100)
             {
                 Timer.Miliseconds -= 100;
@@ -134,8 +138,17 @@ public class SaveSystem : MonoBehaviour
 
     public virtual void SaveBestTime ( object time, object level )
     {
+        string best = PlayerPrefs.GetString("BestTimeLevel_" + level);
+        if (best != string.Empty && TimeInMiliseconds(best) <= TimeInMiliseconds((string) RuntimeServices.Coerce(time, typeof (string))))
+            return;
         PlayerPrefs.SetString("BestTimeLevel_" + level, (string) RuntimeServices.Coerce(time, typeof (string)));
         PlayerPrefs.Save();
+    }
+
+    public virtual int TimeInMiliseconds ( string time )
+    {
+        string[] part = time.Split(':');
+        return ((int.Parse(part[0]) * 60 + int.Parse(part[1])) * 60 + int.Parse(part[2])) * 100 + int.Parse(part[3]);
     }
 
     public virtual void SaveTotalScore ( int score, object level )

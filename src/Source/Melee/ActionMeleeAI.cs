@@ -56,17 +56,19 @@ public class ActionMeleeAI : MonoBehaviour
 			MoveToNextCover();
 			SendMessageUpwards("AddChildren");
 			indexA = 0;
+			MA = true;
 		}
 	}
 
 	public virtual void SpawnBackup()
 	{
-		Actor = SpawnSetting.NPC;
+		Actor = (GameObject)Instantiate(SpawnSetting.NPC, SpawnSetting.SpawnPosition.position, SpawnSetting.SpawnPosition.rotation);
 		Actor.transform.parent = SpawnSetting.SpawnPosition;
 		AlreadySpawn = true;
 		MoveToNextCover();
 		SendMessageUpwards("AddChildren");
 		indexA = 0;
+		MA = true;
 	}
 
 	public virtual void Update()
@@ -116,7 +118,7 @@ public class ActionMeleeAI : MonoBehaviour
 		if (Actor != null)
 		{
 			AudioSource audioSource = (AudioSource)Actor.GetComponents(typeof(AudioSource))[0];
-			audioSource.clip = Voice[UnityEngine.Random.Range(1, 2)];
+			audioSource.clip = Voice[UnityEngine.Random.Range(1, 3)];
 			audioSource.Play();
 		}
 	}

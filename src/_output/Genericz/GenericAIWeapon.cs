@@ -62,6 +62,10 @@ public class GenericAIWeapon : MonoBehaviour
 	{
 		if (bulletsLeft != 0 && !ShootAlready && bulletsLeft != 0)
 		{
+			if (!ForTurret)
+			{
+				spawnPoint.LookAt(Meme);
+			}
 			if (!ShotgunType)
 			{
 				StartCoroutine(FireOneShot());
@@ -75,10 +79,6 @@ public class GenericAIWeapon : MonoBehaviour
 				}
 				StartCoroutine(FireOneShot());
 			}
-			if (!ForTurret)
-			{
-				spawnPoint.LookAt(Meme);
-			}
 			ShootAlready = true;
 		}
 	}
@@ -87,7 +87,7 @@ public class GenericAIWeapon : MonoBehaviour
 	{
 		if (!isUAV && !string.IsNullOrEmpty(TurretShootAnimation))
 		{
-			Actor.GetComponent<Animation>().Play(TurretShootAnimation);
+			Actor.GetComponent<Animation>().Play(ForTurret ? TurretShootAnimation : ShootAnimation);
 		}
 		GameObject Muzzle = UnityEngine.Object.Instantiate(MuzzleA, spawnPoint.position, spawnPoint.rotation) as GameObject;
 		int ahaha = UnityEngine.Random.Range(-360, 360);
@@ -101,7 +101,7 @@ public class GenericAIWeapon : MonoBehaviour
 		}
 		else if (!string.IsNullOrEmpty(TurretShootAnimation))
 		{
-			yield return new WaitForSeconds(Actor.GetComponent<Animation>()[TurretShootAnimation].length * fireRate);
+			yield return new WaitForSeconds(Actor.GetComponent<Animation>()[ForTurret ? TurretShootAnimation : ShootAnimation].length * fireRate);
 		}
 		else
 		{
@@ -139,6 +139,11 @@ public class GenericAIWeapon : MonoBehaviour
 				hit.collider.SendMessage("FriendHitboxApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 			}
 			hit.collider.SendMessage("HitMe", hit, SendMessageOptions.DontRequireReceiver);
+		}
+		else
+		{
+			hit.point = spawnPoint.position + localPos * (range / localPos.magnitude);
+			hit.distance = range;
 		}
 		Vector3 raz = hit.point - spawnPoint.position;
 		GameObject Rouge = UnityEngine.Object.Instantiate(bulletPrefab, spawnPoint.position, Quaternion.LookRotation(raz)) as GameObject;

@@ -30,10 +30,10 @@ public class LembingMissile : MonoBehaviour
 		base.transform.position = base.transform.position + base.transform.forward * MissileSpeed * Time.deltaTime;
 		Ray MyRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit Point = default(RaycastHit);
-		Physics.Raycast(MyRay, out Point, float.PositiveInfinity);
+		bool PointFound = Physics.Raycast(MyRay, out Point, float.PositiveInfinity);
 		Vector3 PointHit = Point.point;
 		Vector3 PointDir = PointHit - base.transform.position;
-		if (aiming == DaTrue)
+		if (aiming == DaTrue && PointFound)
 		{
 			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.LookRotation(PointDir), MissileRotation * Time.deltaTime);
 			base.transform.localEulerAngles = new Vector3(base.transform.localEulerAngles.x, base.transform.localEulerAngles.y, 0f);

@@ -67,6 +67,7 @@ public class DoorLaser : MonoBehaviour
     {
         if (Parent != null)
         {
+            CancelInvoke();
             InvokeRepeating("SlowlyChangeAngle", 0, 0.5f);
             SourceBeam.enabled = false;
             StartCoroutine(WarmingUpFunc());

@@ -83,7 +83,10 @@ public IEnumerator ThrowGrenadeNow () {
 					ActionScript.Actor.GetComponentInChildren<GrenadeThrow>().FireProjectile();
 					yield return new WaitForSeconds (ActionScript.Actor.GetComponent<Animation>()["ThrowGrenade"].length - 0.5f);
 					
-					Cover ();
+					if (UseCover == true)
+						Cover ();
+					else
+						Uncover ();
 				}
 	}
 	

@@ -18,6 +18,7 @@ public class SwipeControl : MonoBehaviour {
     private Vector2 lp;   // Last touch position
     private Vector2 startPos;
     private bool Status; //on-off
+    private bool SwitchedOff; //StatusOff until StatusOn
 	
 public void Start () {
 		if (OnStartPlay == true)
@@ -97,7 +98,7 @@ public void Update () {
 												}
 										}
 										float swipeDistHorizontal = (new Vector3 (touch.position.x, 0, 0) - new Vector3 (startPos.x, 0, 0)).magnitude;
-										if (swipeDistHorizontal > MinTouchDistance) {
+										if (swipeDistHorizontal > MinTouchDistance && swipeDistVertical <= MinTouchDistance) {
 												float swipeValue = Mathf.Sign (touch.position.x - startPos.x);
 												if (swipeValue > 0){ //right swipe
 														if (!string.IsNullOrEmpty (TriggerRight)) {
@@ -131,18 +132,20 @@ public void Update () {
 public void StatusOn () {
 
 		Status = true;
+		SwitchedOff = false;
 		
 	}
 	
 public void StatusOff () {
 
 		Status = false;
+		SwitchedOff = true;
 		
 	}
 
 public IEnumerator Safety () {
 		Status = false;
 		yield return new WaitForSeconds (0.5f);
-		Status = true;
+		Status = !SwitchedOff;
 	}
 }

@@ -86,7 +86,7 @@ public class ActionPosAI : MonoBehaviour
 	
 	public void SpawnBackup ()
 	{	
-		Actor = SpawnSetting.NPC;
+		Actor = (GameObject)Instantiate(SpawnSetting.NPC, SpawnSetting.SpawnPosition.position, SpawnSetting.SpawnPosition.rotation);
 		Actor.transform.parent = SpawnSetting.SpawnPosition;
 		AlreadySpawn = true;
 			

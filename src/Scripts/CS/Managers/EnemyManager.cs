@@ -95,17 +95,17 @@ public class ZoningFrequent : MonoBehaviour
 			{
 				if (children == 0)
 				{
-					if (trigger)
-					{
-						m.CancelInvoke();
-						m.enabled = false;
-						var sccc = score.Getscore();
-						saveSystem.SaveScore(sccc, levelName, zoneName);
-						StartCoroutine(GoNextScene());
-						trigger = false;
-					}
+					m.CancelInvoke();
+					m.enabled = false;
 				}
 			}
+		}
+		if (KilledEnemy >= TotalEnemy && children == 0 && trigger)
+		{
+			var sccc = score.Getscore();
+			saveSystem.SaveScore(sccc, levelName, zoneName);
+			StartCoroutine(GoNextScene());
+			trigger = false;
 		}
 		if (fovreset)
 		{

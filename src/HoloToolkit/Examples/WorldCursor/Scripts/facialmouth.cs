@@ -30,7 +30,7 @@ public class facialmouth : MonoBehaviour
 			sum += (float)(freqData[n]);
 			n += 1;
 		}
-		return sum * (n2 - n1 + 1);
+		return sum / (n2 - n1 + 1);
 	}
 	
 	public virtual void Start()

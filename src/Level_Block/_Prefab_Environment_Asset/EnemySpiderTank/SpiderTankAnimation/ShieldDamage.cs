@@ -25,6 +25,7 @@ public class ShieldDamage : UnityEngine.MonoBehaviour
 	private bool hitting;
 
 	private float PrivatehitPoints;
+	private float PrivateShake;
 	private float damagetaken;
 
 	private float alpha = 0.5f;
@@ -62,6 +63,7 @@ public class ShieldDamage : UnityEngine.MonoBehaviour
 	public virtual void Start()
 	{
 		PrivatehitPoints = hitPoints;
+		PrivateShake = Shake;
 		originPosition = GlowEyes[0].localScale;
 		if (StartVulnerable)
 		{
@@ -89,7 +91,7 @@ public class ShieldDamage : UnityEngine.MonoBehaviour
 		{
 			damagetaken = 0;
 		}
-		float shakeDelta = (damagetaken * (MaxShake - Shake));
+		float shakeDelta = (damagetaken * (MaxShake - PrivateShake));
 		float newShake = (MaxShake - shakeDelta);
 		Shake = newShake;
 		float redDelta = (damagetaken * (ColoringSakit[0] - ColoringSihat[0]));

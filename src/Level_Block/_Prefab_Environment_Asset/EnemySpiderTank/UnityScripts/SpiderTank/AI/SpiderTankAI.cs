@@ -55,6 +55,10 @@ public class SpiderTankAI : UnityEngine.MonoBehaviour
 
 	public virtual void GoRandom()
 	{
+		if (!AllowCannon && !AllowDrohneBomb)
+		{
+			return;
+		}
 		RandomMode[UnityEngine.Random.Range(0, RandomMode.Length)]();
 	}
 

@@ -45,6 +45,7 @@ public class SpiderTankDamage : UnityEngine.MonoBehaviour
 	public float TestDamagePoint = 50f;
 
 	private float PrivatehitPoints;
+	private float PrivateShake;
 	private float damagetaken;
 
 	private float alpha = 0.5f;
@@ -77,6 +78,7 @@ public class SpiderTankDamage : UnityEngine.MonoBehaviour
 	public virtual void Start()
 	{
 		PrivatehitPoints = hitPoints;
+		PrivateShake = Shake;
 		originPosition = GlowEyes[0].localScale;
 		if (StartVulnerable)
 		{
@@ -104,7 +106,7 @@ public class SpiderTankDamage : UnityEngine.MonoBehaviour
 		{
 			damagetaken = 0;
 		}
-		float shakeDelta = (damagetaken * (MaxShake - Shake));
+		float shakeDelta = (damagetaken * (MaxShake - PrivateShake));
 		float newShake = (MaxShake - shakeDelta);
 		Shake = newShake;
 		float redDelta = (damagetaken * (ColoringSakit[0] - ColoringSihat[0]));

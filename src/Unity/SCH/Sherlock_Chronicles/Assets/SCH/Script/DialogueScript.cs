@@ -84,7 +84,7 @@ public class DialogueScript : MonoBehaviour
 						GetComponent<AudioSource>().Play ();
 							}									
 		
-						if (enablePotrait) 
+						if (enablePotrait && PotraitBox) 
 						PotraitBox.GetComponent<GUITexture> ().texture = Potrait [comboPointer];
 					
 			comboPointer++;

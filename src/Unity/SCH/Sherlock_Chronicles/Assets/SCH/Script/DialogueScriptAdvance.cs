@@ -192,7 +192,7 @@ public virtual void TextSkipper ()
 						if (Talking [comboPointer].enablePotrait) {
 						if (PotraitBox)
 						PotraitBox.enabled = true;
-						PotraitBox.GetComponent<GUITexture> ().texture = Talking [comboPointer].Potrait;
+						if (PotraitBox)PotraitBox.GetComponent<GUITexture> ().texture = Talking [comboPointer].Potrait;
 							}else{
 							if (PotraitBox)PotraitBox.enabled = false;
 							}
