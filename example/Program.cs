@@ -84,7 +84,7 @@ actionPos.MainCamera = camera.gameObject;
 actionPos.BackCamera = camera;
 actionPos.PositioningGui = Gui<GUITexture>("PositioningGUI", 0.1f, 0.3f);
 actionPos.PositioningTexture = new[] { new Texture(), new Texture() };
-actionPos.NextCoverPointSystem = new Meow { CameraWaypoint = new[] { Make("NextCameraPos", cover.transform, 0, 0, 20).transform },
+actionPos.NextCoverPointSystem = new CoverWaypoints { CameraWaypoint = new[] { Make("NextCameraPos", cover.transform, 0, 0, 20).transform },
 	ActorWaypoint = new[] { Make("NextCoverPos", cover.transform, 0, 0, 21).transform } };
 var shooting = cover.AddComponent<ShootingScript>();
 shooting.ActionScript = actionPos;
@@ -121,7 +121,7 @@ ai.CoverAnimation = "Cover";
 ai.AimingAnimation = "Aim";
 ai.CoverPos = Make("EnemyCoverPos", ai.transform, 0, 0, 12).transform;
 ai.AimingPos = Make("EnemyAimPos", ai.transform, 0.5f, 0, 12).transform;
-ai.NextCoverPointSystem = new Woff { ActorWaypoint = new[] { Make("EnemyWaypoint", ai.transform, 0, 0, 12).transform } };
+ai.NextCoverPointSystem = new NpcWaypoints { ActorWaypoint = new[] { Make("EnemyWaypoint", ai.transform, 0, 0, 12).transform } };
 ai.SpawnSetting = new spawner { Spawning = true, NPC = enemy, SpawnPosition = Make("EnemySpawn", ai.transform, 0, 0, 14).transform, SpawnAtEarly = true, SpawnAtEarlyDelay = 0.5f };
 ai.NpcAiming = new Aimingg { Target = pritetix.transform };
 ai.UAV = new UAVdata();

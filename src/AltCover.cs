@@ -3,12 +3,12 @@ using System.Collections;
 using System;
 
 [Serializable]
-public class Woffa
+public class DrohneWaypoints
 {
 	public float ActorMoveTransitionSpeed;
 	public float ActorRotateTransitionSpeed;
 	public Transform[] ActorWaypoint;
-	public Woffa()
+	public DrohneWaypoints()
 	{
 		this.ActorMoveTransitionSpeed = 3f;
 		this.ActorRotateTransitionSpeed = 9f;
@@ -48,9 +48,9 @@ public class AltCover : MonoBehaviour
 
 	public Transform AreaAllowToShoot;
 
-	public AAA PlayerActionStuff;
+	public AltCoverPlayerAction PlayerActionStuff;
 
-	public BBB Wayoints;
+	public AltCoverWaypoints Wayoints;
 
 	private Vector3 OriginalEnemyTarget;
 

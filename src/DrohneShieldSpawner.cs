@@ -48,7 +48,7 @@ public class DrohneShieldSpawner : MonoBehaviour
 	[HideInInspector]
 	public GameObject Actor;
 
-	public Woffa NextCoverPointSystem;
+	public DrohneWaypoints NextCoverPointSystem;
 
 	public spawnera SpawnSetting;
 

@@ -207,11 +207,11 @@ public class MenuTests : SceneTest
 		Assert.False(reset.StatusText.activeSelf);
 	}
 
-	// dw draws a 2x5 grid of GUI buttons; a click inside one logs once.
+	// LevelButtonGrid draws a 2x5 grid of GUI buttons; a click inside one logs once.
 	[Fact]
 	public void ButtonGridAnswersAClick()
 	{
-		Add<dw>("Grid");
+		Add<LevelButtonGrid>("Grid");
 		Engine.RunFrames(1);
 		var log = new StringWriter();
 		var old = Console.Out;

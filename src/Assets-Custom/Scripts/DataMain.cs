@@ -1,7 +1,7 @@
 using System;
 
 [Serializable]
-public enum MIAO
+public enum SwipeStyle
 {
     StyleA,
     StyleB,
@@ -14,13 +14,13 @@ public enum LevelEnum
     Exit,
 }
 [Serializable]
-public enum tosw
+public enum SubtitleWriting
 {
     chicagotypewriter,
     FlashAppear,
 }
 [Serializable]
-public enum hahahah
+public enum FaceposerType
 {
     UsePritetixFaceposer,
     UseGenericFaceposer,

@@ -40,8 +40,8 @@ public class ShieldLaser : MonoBehaviour
     private bool Firing ;
     private bool FiringWait ;
     
-    private delegate void meow() ;
-    private meow[] RandomMe ;
+    private delegate void LaserMode() ;
+    private LaserMode[] RandomMe ;
 
     public virtual void SetTarget(Transform Targetting)
     {
@@ -50,7 +50,7 @@ public class ShieldLaser : MonoBehaviour
 
     public ShieldLaser()
     {
-        this.RandomMe = new meow[2]{this.Starting,this.DoNothing};
+        this.RandomMe = new LaserMode[2]{this.Starting,this.DoNothing};
     }
     public virtual void Start ()
     {

@@ -11,7 +11,7 @@ public class ActionMeleeAI : MonoBehaviour
 	public string StrikeAnimation;
 	public string IdleAnimation;
 	public AudioClip[] Voice;
-	public Nao AttackWaypoint;
+	public AttackWaypoints AttackWaypoint;
 	public meleespawner SpawnSetting;
 	private bool ActorMoveNow;
 	private int indexA;

@@ -13,7 +13,7 @@ public class SwipeControl : MonoBehaviour {
     public GameObject AffectedObjectD;
     public string TriggerDown ; //empty = trigger do-nothing
     public float MinTouchDistance = 80; //pixel
-    public MIAO StyleOfTouch = MIAO.StyleA;
+    public SwipeStyle StyleOfTouch = SwipeStyle.StyleA;
     private Vector2 fp;   // First touch position
     private Vector2 lp;   // Last touch position
     private Vector2 startPos;
@@ -30,7 +30,7 @@ public void Update () {
 
 		if (Status == true) {
 
-				if (StyleOfTouch == MIAO.StyleA) {
+				if (StyleOfTouch == SwipeStyle.StyleA) {
 
 						foreach (Touch touch in Input.touches) {
 
@@ -72,7 +72,7 @@ public void Update () {
 				
 		//------------------------------------------------------------
 		
-				if (StyleOfTouch == MIAO.StyleB) {
+				if (StyleOfTouch == SwipeStyle.StyleB) {
 
 
 						if (Input.touchCount > 0) {

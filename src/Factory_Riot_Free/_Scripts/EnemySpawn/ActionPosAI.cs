@@ -18,7 +18,7 @@ public class ActionPosAI : MonoBehaviour
 
 	public float TransitioninSpeed = 1F;//this is the transition speed of the target to go in and go out of cover
 
-	public Woff NextCoverPointSystem;
+	public NpcWaypoints NextCoverPointSystem;
 	public spawner SpawnSetting;
 	public Aimingg NpcAiming;
 	public UAVdata UAV;
@@ -341,7 +341,7 @@ public class ActionPosAI : MonoBehaviour
 }
 
 [System.Serializable]
-public class AAA
+public class AltCoverPlayerAction
 {
 	public ActionPos OriginalCoverSystem;
     public ShootingScript InZoneShootingScript;
@@ -350,7 +350,7 @@ public class AAA
 }
 
 [System.Serializable]
-public class BBB
+public class AltCoverWaypoints
 {
 	public float CameraTransitionSpeed = 3f;
 	public float ActorMoveTransitionSpeed = 3F;

@@ -3,7 +3,7 @@ using System.Collections;
 
 
 [System.Serializable]
-public class EEE
+public class ZonePlayerAction
 {
 	public GameObject CoverPositionInArea;
 	public GameObject CoverPositionInNextArea;
@@ -14,7 +14,7 @@ public class EEE
 	public GameObject InZoneGUI;
 	public PositioningButtonScript InZoneCoverGUI;
 
-	public EEE()
+	public ZonePlayerAction()
 	{
 		return;
 	}
@@ -48,7 +48,7 @@ public class ZoningFrequent : MonoBehaviour
 	public bool DisableThisZone = true;
 	public ActionPosAI[] AIsCoverSystem;
 	public ShootingScriptAI[] AIsShootingSystem;
-	public EEE PlayerActionStuff = new EEE();
+	public ZonePlayerAction PlayerActionStuff = new ZonePlayerAction();
 	public ZoneTrigger Trigger = new ZoneTrigger();
 	public ScoreSystem score;
 	public SaveSystem saveSystem;

@@ -35,7 +35,7 @@ public class ActionPos : MonoBehaviour
 	
 	public Texture[] PositioningTexture;
 	
-	public Meow NextCoverPointSystem;
+	public CoverWaypoints NextCoverPointSystem;
 	
 	public bool CameraMoveNow;
 	

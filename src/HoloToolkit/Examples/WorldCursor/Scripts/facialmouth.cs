@@ -14,7 +14,7 @@ public class facialmouth : MonoBehaviour
 	public int frqLow = 200;
 	public int frqHigh = 800;
 	public float DATAREAD = 0;
-	public hahahah TypeOfFaceposer;
+	public FaceposerType TypeOfFaceposer;
 	
 	public virtual float BandVol(float fLow, float fHigh)
 	{
@@ -44,11 +44,11 @@ public class facialmouth : MonoBehaviour
 		{
 			float DATACALL = Mathf.Clamp((float)BandVol((float)frqLow, (float)frqHigh) * volume * 2, (float)0, (float)100);
 			DATAREAD = Mathf.Lerp((float)0, DATACALL, (float)(Time.time * 0.1f));
-			if (TypeOfFaceposer == hahahah.UsePritetixFaceposer)
+			if (TypeOfFaceposer == FaceposerType.UsePritetixFaceposer)
 			{
 				((PritetixFaceposer)DialogueScript.GetComponent(typeof(PritetixFaceposer))).FaceTalking(DATAREAD);
 			}
-			if (TypeOfFaceposer == hahahah.UseGenericFaceposer)
+			if (TypeOfFaceposer == FaceposerType.UseGenericFaceposer)
 			{
 				((GenericFaceposer)DialogueScript.GetComponent(typeof(GenericFaceposer))).FaceTalking(DATAREAD);
 			}

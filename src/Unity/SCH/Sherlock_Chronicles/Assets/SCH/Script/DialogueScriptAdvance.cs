@@ -46,7 +46,7 @@ public class DialogueScriptAdvance : MonoBehaviour
 	public GUITexture ChatBox;
 	public GUIText DialogText;
 	public GUITexture PotraitBox;
-	public tosw TypeOfSubtitleWriting;
+	public SubtitleWriting TypeOfSubtitleWriting;
 	public Chatit[] Talking;
 	float SpeedOfTypingSubtitle = 0.03f;
 	public bool EndTrigger;
@@ -82,7 +82,7 @@ public class DialogueScriptAdvance : MonoBehaviour
 					TextSkipper();
 		}
 		
-		if(TypeOfSubtitleWriting == tosw.chicagotypewriter)
+		if(TypeOfSubtitleWriting == SubtitleWriting.chicagotypewriter)
 		if(starttyping == true)	
 		if(Xa<x)
 		if (Time.time > TypeTime) {
@@ -100,7 +100,7 @@ public class DialogueScriptAdvance : MonoBehaviour
 
 public virtual void TextSkipper ()
 {
-	if(TypeOfSubtitleWriting == tosw.chicagotypewriter)
+	if(TypeOfSubtitleWriting == SubtitleWriting.chicagotypewriter)
 	{		
 		if(Xa < x)
 		{
@@ -114,7 +114,7 @@ public virtual void TextSkipper ()
 			}
 		}
 		
-		if(TypeOfSubtitleWriting == tosw.FlashAppear)
+		if(TypeOfSubtitleWriting == SubtitleWriting.FlashAppear)
 		{
 			
 			comboPointer++;
@@ -166,9 +166,9 @@ public virtual void TextSkipper ()
 						if (Talking [comboPointer].enableSpeech) {
 								DialogText.GetComponent<GUIText> ().text = Talking [comboPointer].subtitles;
 								x = Talking [comboPointer].subtitles.Length;
-								if(TypeOfSubtitleWriting == tosw.chicagotypewriter)
+								if(TypeOfSubtitleWriting == SubtitleWriting.chicagotypewriter)
 								Xa = 0;
-								if(TypeOfSubtitleWriting == tosw.FlashAppear)
+								if(TypeOfSubtitleWriting == SubtitleWriting.FlashAppear)
 								Xa = x;
 								starttyping = true;
 			}

@@ -6,10 +6,10 @@ public class GameSpeed : MonoBehaviour
 	
 	public float Timer =1;
 	
-	public virtual void ChangeTimer (float MIAO)
+	public virtual void ChangeTimer (float speed)
 	{
 		
-		Timer = MIAO;
+		Timer = speed;
 		
 	}
 

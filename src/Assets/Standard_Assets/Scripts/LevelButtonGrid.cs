@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class dw : MonoBehaviour
+public class LevelButtonGrid : MonoBehaviour
 {
     public GUIStyle style;
 

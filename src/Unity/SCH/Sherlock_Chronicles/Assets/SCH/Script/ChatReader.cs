@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class test : MonoBehaviour {
+public class ChatReader : MonoBehaviour {
 public string ChatFile;
 public int CutNumber;
 public string[] ChatArray;

@@ -3,7 +3,7 @@ using Boo.Lang;
 using UnityEngine;
 
 [Serializable]
-public class Nao
+public class AttackWaypoints
 {
 	public float ActorMoveTransitionSpeed = 3f;
 	public float ActorRotateTransitionSpeed = 9f;

@@ -2,7 +2,7 @@ using System;
 using UnityScript.Lang;
 
 [Serializable]
-public class Meow
+public class CoverWaypoints
 {
 	public float CameraTransitionSpeed;
 	public float ActorMoveTransitionSpeed;
@@ -10,7 +10,7 @@ public class Meow
 	public UnityEngine.Transform[] CameraWaypoint;
 	public UnityEngine.Transform[] ActorWaypoint;
 
-	public Meow()
+	public CoverWaypoints()
 	{
 		CameraTransitionSpeed = 3f;
 		ActorMoveTransitionSpeed = 3f;

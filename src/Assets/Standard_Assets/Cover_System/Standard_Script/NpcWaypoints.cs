@@ -3,7 +3,7 @@ using UnityEngine;
 
 
 [Serializable]
-public class Woff
+public class NpcWaypoints
 {
 	public float ActorMoveTransitionSpeed = 3f;
 
