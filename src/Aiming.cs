@@ -9,14 +9,14 @@ public partial class Aiming : MonoBehaviour
 	public HeadLookController LookController;
 	public bool aiming;
 	bool once;
-	Vector3 nana;
+	Vector3 aimPoint;
 	public Aiming() {
 		once = true;
 	}
 
 	public virtual  void TargetData(Vector3 T)
 	{
-		nana = T;
+		aimPoint = T;
 	}
 
 	public virtual  void LateUpdate()
@@ -28,7 +28,7 @@ public partial class Aiming : MonoBehaviour
 		else
 		{
 			LookController.enabled = true;
-			LookController.target = nana;
+			LookController.target = aimPoint;
 		}
 	}
 

@@ -141,9 +141,9 @@ public partial class ArmoryUI : MonoBehaviour
 		}
 	}
 
-	public virtual  void Tekan(int nene)
+	public virtual  void Tekan(int nombor)
 	{
-		Nom = nene;
+		Nom = nombor;
 		if (Weapons.Length > 0)
 		{
 			{

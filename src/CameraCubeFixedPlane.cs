@@ -27,9 +27,9 @@ public partial class CameraCubeFixedPlane : MonoBehaviour
 		}
 	}
 
-	public virtual  void Activate(bool aa)
+	public virtual  void Activate(bool active)
 	{
-		Active = aa;
+		Active = active;
 	}
 
 	public virtual  void Main()

@@ -56,9 +56,9 @@ public class F2000Weapon : MonoBehaviour
 	public bool Cover;
 	
 	private Vector3 TargetDir;
-	private int M = 1;
+	private int CanCallGameOver = 1;
 	private bool MainBulletDepleted = false;
-	private int a = 1;
+	private int CanChangeToPistol = 1;
 	
 	private RaycastHit vhit;
 	
@@ -192,8 +192,8 @@ public class F2000Weapon : MonoBehaviour
 		ShootingAnimation();
 		
 		GameObject Muzzle = Instantiate(this.Muzzle, spawnPoint.position, spawnPoint.rotation) as GameObject;
-	 	int ahaha = Random.Range(-360,360);
-	 	Muzzle.transform.Rotate(0,ahaha*.01f,ahaha);
+	 	int spin = Random.Range(-360,360);
+	 	Muzzle.transform.Rotate(0,spin*.01f,spin);
 		
 		Muzzle.transform.parent = spawnPoint;
 		if (!Weapons[UseWhichWeapon].LaserGun)
@@ -408,21 +408,21 @@ public class F2000Weapon : MonoBehaviour
 		{
 			if (!MainBulletDepleted)
 			{
-				if (a == 1)
+				if (CanChangeToPistol == 1)
 				{
 					StartCoroutine(ChangeToPistol());
-					a = 0;
+					CanChangeToPistol = 0;
 				}
 			}
 			else
 			{
-				if (M == 1)
+				if (CanCallGameOver == 1)
 				{
 					print("GameOver");
 					if (GameObject.Find("BulletGone") != null)
 					{
 						StartCoroutine(GameObject.Find("BulletGone").GetComponent<Logic_Relay>().Trigger());
-						M = 0;
+						CanCallGameOver = 0;
 					}
 				}
 			}
@@ -587,7 +587,7 @@ public class F2000Weapon : MonoBehaviour
 		totalBullets = bulletsPerClip * clips;
 		
 		MainBulletDepleted = WeaponNum == 0;
-		this.a = 1;
+		CanChangeToPistol = 1;
 		
 		
 		AnimationStatusUpdate();

@@ -58,13 +58,13 @@ public class GenericAIWeapon : MonoBehaviour
 		bulletsLeft = bulletsPerClip;
 	}
 
-	public virtual void FireME(Vector3 Meme)
+	public virtual void FireME(Vector3 target)
 	{
 		if (bulletsLeft != 0 && !ShootAlready && bulletsLeft != 0)
 		{
 			if (!ForTurret)
 			{
-				spawnPoint.LookAt(Meme);
+				spawnPoint.LookAt(target);
 			}
 			if (!ShotgunType)
 			{
@@ -90,8 +90,8 @@ public class GenericAIWeapon : MonoBehaviour
 			Actor.GetComponent<Animation>().Play(ForTurret ? TurretShootAnimation : ShootAnimation);
 		}
 		GameObject Muzzle = UnityEngine.Object.Instantiate(MuzzleA, spawnPoint.position, spawnPoint.rotation) as GameObject;
-		int ahaha = UnityEngine.Random.Range(-360, 360);
-		Muzzle.transform.Rotate(0f, (float)ahaha * 0.01f, ahaha);
+		int spin = UnityEngine.Random.Range(-360, 360);
+		Muzzle.transform.Rotate(0f, (float)spin * 0.01f, spin);
 		Muzzle.transform.parent = spawnPoint;
 		GetComponent<AudioSource>().PlayOneShot(ShootingSound, AudioListener.volume);
 		bulletsLeft--;
@@ -145,9 +145,9 @@ public class GenericAIWeapon : MonoBehaviour
 			hit.point = spawnPoint.position + localPos * (range / localPos.magnitude);
 			hit.distance = range;
 		}
-		Vector3 raz = hit.point - spawnPoint.position;
-		GameObject Rouge = UnityEngine.Object.Instantiate(bulletPrefab, spawnPoint.position, Quaternion.LookRotation(raz)) as GameObject;
-		((SimpleBullet)Rouge.GetComponent(typeof(SimpleBullet))).dist = hit.distance * 0.9f;
+		Vector3 direction = hit.point - spawnPoint.position;
+		GameObject bullet = UnityEngine.Object.Instantiate(bulletPrefab, spawnPoint.position, Quaternion.LookRotation(direction)) as GameObject;
+		((SimpleBullet)bullet.GetComponent(typeof(SimpleBullet))).dist = hit.distance * 0.9f;
 	}
 
 	public virtual IEnumerator Reload()

@@ -9,24 +9,24 @@ public class changeparent : MonoBehaviour {
 		Anak.transform.parent = EmakBaru.transform;
 	}
 	
-	public void TukarAnakBaru(GameObject Nyooo) {
-		Anak = Nyooo;
+	public void TukarAnakBaru(GameObject anakBaru) {
+		Anak = anakBaru;
 	}
 	
-	public void TukarEmakBaru(GameObject Nyaaa) {
-		EmakBaru = Nyaaa;
+	public void TukarEmakBaru(GameObject emakBaru) {
+		EmakBaru = emakBaru;
 		Anak.transform.parent = EmakBaru.transform;
 	}
 	
 	public void AnakAnakTukarEmak() {
-		foreach (GameObject Onyaaa in AnakAnak) {
-			Onyaaa.transform.parent = EmakBaru.transform;
+		foreach (GameObject anak in AnakAnak) {
+			anak.transform.parent = EmakBaru.transform;
 		}
 	}
 	
 	public void AnakHilangEmak() {
-		foreach (GameObject Onyaaa in AnakAnak) {
-			Onyaaa.transform.parent = null;
+		foreach (GameObject anak in AnakAnak) {
+			anak.transform.parent = null;
 		}
 		if(Anak != null)
 			Anak.transform.parent = null;

@@ -18,7 +18,7 @@ public UseArea AreaUse;
 public UnityEvent TransitionTriggered;
 
  private Vector3 relativePoint;
- private GameObject N;
+ private GameObject Destination;
  private bool sw;
 
 public void Start(){
@@ -29,8 +29,8 @@ StartCoroutine(Move());
 public IEnumerator Move(){
 yield return new WaitForSeconds (DelayBeforeStart);
 if(AreaUse==UseArea.UseAreaA){
-N = AreaA[Random.Range(0,AreaA.Length)];
-relativePoint = Helicopter.transform.InverseTransformPoint(N.transform.position);
+Destination = AreaA[Random.Range(0,AreaA.Length)];
+relativePoint = Helicopter.transform.InverseTransformPoint(Destination.transform.position);
 if(relativePoint.x>=0){
 if(!string.IsNullOrEmpty(SteerLeftAnimation))
 Helicopter.GetComponent<Animation>().CrossFade(SteerLeftAnimation);
@@ -40,11 +40,11 @@ if(!string.IsNullOrEmpty(SteerRightAnimation))
 Helicopter.GetComponent<Animation>().CrossFade(SteerRightAnimation);
 }
 
-		N.SendMessage("DoAction");
+		Destination.SendMessage("DoAction");
 }
 if(AreaUse==UseArea.UseAreaB){
-N = AreaB[Random.Range(0,AreaB.Length)];
-relativePoint = Helicopter.transform.InverseTransformPoint(N.transform.position);
+Destination = AreaB[Random.Range(0,AreaB.Length)];
+relativePoint = Helicopter.transform.InverseTransformPoint(Destination.transform.position);
 if(relativePoint.x>=0){
 if(!string.IsNullOrEmpty(SteerLeftAnimation))
 Helicopter.GetComponent<Animation>().CrossFade(SteerLeftAnimation);
@@ -53,7 +53,7 @@ else if(relativePoint.x<=0){
 if(!string.IsNullOrEmpty(SteerRightAnimation))
 Helicopter.GetComponent<Animation>().CrossFade(SteerRightAnimation);
 }
-N.SendMessage("DoAction");
+Destination.SendMessage("DoAction");
 }
 if(Transitioning.AllowTrans){
 if(AreaUse==UseArea.OnTransitionAtoB){
@@ -73,14 +73,14 @@ else
 Transitioning.num++;
 }
 
-public void ChangePosition(int sss){
-if(sss==1)
+public void ChangePosition(int area){
+if(area==1)
 AreaUse=UseArea.UseAreaA;
-if(sss==2)
+if(area==2)
 AreaUse=UseArea.UseAreaB;
-if(sss==3)
+if(area==3)
 AreaUse=UseArea.OnTransitionAtoB;
-if(sss==4)
+if(area==4)
 AreaUse=UseArea.OnTransitionBtoA;
 }
 public void TransSwitch(){

@@ -140,11 +140,11 @@ public void EnableRandomize () {
 RandomBlinking = true;
 RandomFace = true;
 }
-public void StatusBlink (bool aa) {
-RandomBlinking = aa;
+public void StatusBlink (bool status) {
+RandomBlinking = status;
 }
-public void StatusRandomFace (bool aa) {
-RandomFace = aa;
+public void StatusRandomFace (bool status) {
+RandomFace = status;
 }
 public void ChooseMorphNumber (int MorphNumberA) {
 MorphNumber = MorphNumberA;

@@ -49,13 +49,13 @@ public class ShotgunnerAIWeapon : MonoBehaviour
         this.bulletsLeft = bulletsPerClip;
     }
 
-    public virtual void FireME (Vector3 Meme)
+    public virtual void FireME (Vector3 target)
     {
         if (this.bulletsLeft == 0)
             return;
         if (!this.ShootAlready && this.bulletsLeft != 0)
         {
-            spawnPoint.LookAt(Meme) ;
+            spawnPoint.LookAt(target) ;
             this.StartCoroutine(FireOneShot());  
 
             this.ShootAlready =true; 
@@ -72,8 +72,8 @@ public class ShotgunnerAIWeapon : MonoBehaviour
         Actor.GetComponent<Animation>().Play("AimShoot") ;
         
         GameObject Muzzle = Instantiate (MuzzleA,spawnPoint.position,spawnPoint.rotation) as GameObject ;
-        int ahaha = UnityEngine.Random.Range (-360,360) ; 
-        Muzzle.transform.Rotate (0,ahaha*0.01f,ahaha) ;
+        int spin = UnityEngine.Random.Range (-360,360) ; 
+        Muzzle.transform.Rotate (0,spin*0.01f,spin) ;
         Muzzle.transform.parent = spawnPoint ; 
           
         GetComponent<AudioSource>().PlayOneShot (ShootingSound, AudioListener.volume);

@@ -64,9 +64,9 @@ public class TrapLaser : MonoBehaviour
                 hitSurface.transform.position = h.point +(GetComponent<Transform>().position-h.point)*0.01f ;
                 hitSurface.transform.LookAt (Cam.position);
                 LaserMuzzleSmall.transform.LookAt (Cam.position) ;
-                int ahaha = UnityEngine.Random.Range (-180,360) ;
-                hitSurface.transform.Rotate(hitSurface.transform.eulerAngles.x,hitSurface.transform.eulerAngles.y,ahaha)  ;
-                LaserMuzzleSmall.transform.Rotate (LaserMuzzleSmall.transform.eulerAngles.x,LaserMuzzleSmall.transform.eulerAngles.y,ahaha) ;
+                int spin = UnityEngine.Random.Range (-180,360) ;
+                hitSurface.transform.Rotate(hitSurface.transform.eulerAngles.x,hitSurface.transform.eulerAngles.y,spin)  ;
+                LaserMuzzleSmall.transform.Rotate (LaserMuzzleSmall.transform.eulerAngles.x,LaserMuzzleSmall.transform.eulerAngles.y,spin) ;
 
             }
         }

@@ -13,29 +13,29 @@ public class XenoEyeIrisFocus : MonoBehaviour
 	private Vector2 uvAnimationRateR = new Vector2(0, 0);
 	private Vector2 uvAnimationRateL = new Vector2(0, 0);
 	private string textureName = "_MainTex";
-	private GameObject MM;
+	private GameObject DummyTarget;
 	
 	public virtual void Start()
 	{
-		MM = new GameObject("DummyTarget");
-		MM.transform.parent = EyeLevel;
-		MM.transform.localRotation = EyeLevel.localRotation;
+		DummyTarget = new GameObject("DummyTarget");
+		DummyTarget.transform.parent = EyeLevel;
+		DummyTarget.transform.localRotation = EyeLevel.localRotation;
 	}
 	
 	public virtual void Update()
 	{
 		if (Target != null)
 		{
-			MM.transform.position = Target.position;
-			uvAnimationRateR.x = Mathf.Lerp(uvAnimationRateR.x, MM.transform.localPosition.x - EyeLevel.localPosition.x, 0.02f);
-			uvAnimationRateR.y = Mathf.Lerp(uvAnimationRateR.y, EyeLevel.localPosition.y - MM.transform.localPosition.y, 0.02f);
+			DummyTarget.transform.position = Target.position;
+			uvAnimationRateR.x = Mathf.Lerp(uvAnimationRateR.x, DummyTarget.transform.localPosition.x - EyeLevel.localPosition.x, 0.02f);
+			uvAnimationRateR.y = Mathf.Lerp(uvAnimationRateR.y, EyeLevel.localPosition.y - DummyTarget.transform.localPosition.y, 0.02f);
 			uvAnimationRateR = new Vector2(Mathf.Clamp(uvAnimationRateR.x, EyeSetting.MaxIrisPanHoriInward, EyeSetting.MaxIrisPanHoriOutward), Mathf.Clamp(uvAnimationRateR.y, EyeSetting.MaxIrisPanVertDown, EyeSetting.MaxIrisPanVertUp));
 			float XValInward = 0;
 			float XValOutward = 0;
 			XValInward = EyeSetting.MaxIrisPanHoriOutward * -1;
 			XValOutward = EyeSetting.MaxIrisPanHoriInward * -1;
-			uvAnimationRateL.x = Mathf.Lerp(uvAnimationRateL.x, MM.transform.localPosition.x - EyeLevel.localPosition.x, 0.02f);
-			uvAnimationRateL.y = Mathf.Lerp(uvAnimationRateL.y, EyeLevel.localPosition.y - MM.transform.localPosition.y, 0.02f);
+			uvAnimationRateL.x = Mathf.Lerp(uvAnimationRateL.x, DummyTarget.transform.localPosition.x - EyeLevel.localPosition.x, 0.02f);
+			uvAnimationRateL.y = Mathf.Lerp(uvAnimationRateL.y, EyeLevel.localPosition.y - DummyTarget.transform.localPosition.y, 0.02f);
 			uvAnimationRateL = new Vector2(Mathf.Clamp(uvAnimationRateL.x, XValInward, XValOutward), Mathf.Clamp(uvAnimationRateL.y, EyeSetting.MaxIrisPanVertDown, EyeSetting.MaxIrisPanVertUp));
 			HeadModel.materials[EyeSetting.IrisLeftIndex].SetTextureOffset(textureName, uvAnimationRateL);
 			HeadModel.materials[EyeSetting.IrisRightIndex].SetTextureOffset(textureName, uvAnimationRateR);

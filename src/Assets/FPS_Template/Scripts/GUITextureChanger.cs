@@ -52,9 +52,9 @@ public class GUITextureChanger : MonoBehaviour {
 		GUItap.GUItaptexture.GetComponent<GUITexture>().enabled = false;
 	}
 
-	public virtual void Activate (bool aa) {
+	public virtual void Activate (bool active) {
 	
-	Activated = aa;
+	Activated = active;
 	}
 
 	public virtual void Main(){}

@@ -4,7 +4,6 @@ using UnityEngine;
 public class LaserHitEffect : MonoBehaviour {
 
 	private Vector3 originPosition;
-	int ahaha;
 
 	public virtual void Start () {
 		originPosition = transform.localScale;

@@ -104,9 +104,9 @@ public class LookFollowAdvance : MonoBehaviour {
 		return angle;
     }
 
-	public virtual void NewTarget (Transform N) {
+	public virtual void NewTarget (Transform target) {
 	
-	Target = N;
+	Target = target;
 	}
 	
 	public virtual void CancelTarget () {

@@ -13,9 +13,9 @@ public class ShakeObject : MonoBehaviour {
 		OriZ = transform.localPosition;
 	}
 
-	public virtual void NewLocalPosition (Vector3 M) {
+	public virtual void NewLocalPosition (Vector3 position) {
 
-	locality = M;	
+	locality = position;	
 	}
 
 	public virtual void Update () {

@@ -20,7 +20,7 @@ public class ShootingScript : MonoBehaviour {
 	private Ray rayA;
 	private Ray rayB;
 	private Vector3 rayD;
-	private Vector3 nono;
+	private Vector3 aimPoint;
 	private Vector3 screenPos;
 	private Vector3 screenPosA;
 	private RaycastHit hit;
@@ -73,7 +73,7 @@ public IEnumerator Starting () {
 		}     
 		F=true;
 		R=false;
-		nono = Sechit.point;
+		aimPoint = Sechit.point;
 		FireNow ();
 		Ray ray = Camera.main.ViewportPointToRay(new Vector3(0.5f, 0.5f,0));            
 		Physics.Raycast(ray, out RayHit, Mathf.Infinity, BulletlayerMask); 
@@ -216,7 +216,7 @@ public void FireNow () {
 
 			hitGo = new RaycastHit ();
 			if (Physics.Raycast (rayB, out hitGo, Mathf.Infinity, AllowableArealayerMask)) {				
-				nono = hitGo.point;
+				aimPoint = hitGo.point;
 				Physics.Raycast(Camera.main.ScreenPointToRay(screenPosA), out Sechit, Mathf.Infinity, BulletlayerMask);
 				GameObject.Find ("Pritetix").GetComponentInChildren<Aiming>().TargetData (Sechit.point);
 						if (F == false) {	
@@ -242,7 +242,7 @@ public void FireNow () {
 		if (Physics.Raycast (rayB, out hitGo, Mathf.Infinity, AllowableArealayerMask)) {
 
 			rayD = screenPosA;
-			screenPosA = Camera.main.WorldToScreenPoint(nono);
+			screenPosA = Camera.main.WorldToScreenPoint(aimPoint);
 
 
 

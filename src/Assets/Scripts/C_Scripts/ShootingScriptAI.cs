@@ -90,7 +90,7 @@ public IEnumerator ThrowGrenadeNow () {
 				}
 	}
 	
-public void AllowFiring (bool aa) {
-		AllowShooting = aa;
+public void AllowFiring (bool allow) {
+		AllowShooting = allow;
 	}
 }

@@ -27,9 +27,9 @@ public class LookFollow : MonoBehaviour {
         }
     }
 
-	public virtual void NewTarget (Transform N) {
+	public virtual void NewTarget (Transform target) {
 	
-	TargetObject = N;	
+	TargetObject = target;	
 	}
 
 	public virtual void Main(){

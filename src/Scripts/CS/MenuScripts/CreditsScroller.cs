@@ -36,9 +36,9 @@ public class CreditsScroller : MonoBehaviour
 		return;
 	}
 
-	public virtual void AllowScrollingStatus( bool mmm )
+	public virtual void AllowScrollingStatus( bool allow )
 	{
-		AllowScrolling = mmm;
+		AllowScrolling = allow;
 		return;
 	}
 

@@ -63,24 +63,24 @@ public class TapRun : MonoBehaviour
 				AmountMaxHid += 0.7f * Time.deltaTime;
 				if (RunAxis == Axis.AxisZ)
 				{
-					float zcrr = Mathf.Lerp(Actor.transform.localPosition.z, AmountMaxHid, 0.05f) + Offset;
-					Vector3 zvvv = Actor.transform.localPosition;
-					zvvv.z = zcrr;
-					zvvv = (Actor.transform.localPosition = zvvv);
+					float value = Mathf.Lerp(Actor.transform.localPosition.z, AmountMaxHid, 0.05f) + Offset;
+					Vector3 localPos = Actor.transform.localPosition;
+					localPos.z = value;
+					Actor.transform.localPosition = localPos;
 				}
 				if (RunAxis == Axis.AxisY)
 				{
-					float zcrr = Mathf.Lerp(Actor.transform.localPosition.y, AmountMaxHid, 0.05f) + Offset;
-					Vector3 zvvv = Actor.transform.localPosition;
-					zvvv.y = zcrr;
-					zvvv = (Actor.transform.localPosition = zvvv);
+					float value = Mathf.Lerp(Actor.transform.localPosition.y, AmountMaxHid, 0.05f) + Offset;
+					Vector3 localPos = Actor.transform.localPosition;
+					localPos.y = value;
+					Actor.transform.localPosition = localPos;
 				}
 				if (RunAxis == Axis.AxisX)
 				{
-					float zcrr = Mathf.Lerp(Actor.transform.localPosition.x, AmountMaxHid, 0.05f) + Offset;
-					Vector3 zvvv = Actor.transform.localPosition;
-					zvvv.x = zcrr;
-					zvvv = (Actor.transform.localPosition = zvvv);
+					float value = Mathf.Lerp(Actor.transform.localPosition.x, AmountMaxHid, 0.05f) + Offset;
+					Vector3 localPos = Actor.transform.localPosition;
+					localPos.x = value;
+					Actor.transform.localPosition = localPos;
 				}
 			}
 			else

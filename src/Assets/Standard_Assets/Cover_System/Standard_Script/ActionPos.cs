@@ -135,8 +135,8 @@ public class ActionPos : MonoBehaviour
 					Actor.transform.position = Vector3.MoveTowards(Actor.transform.position, NextCoverPointSystem.ActorWaypoint[indexA].position, 
 					                                               Time.deltaTime *
 					                                               NextCoverPointSystem.ActorMoveTransitionSpeed);
-					var qwert = NextCoverPointSystem.ActorWaypoint[indexA].position - Actor.transform.position;
-					Actor.transform.rotation = Quaternion.Slerp(Actor.transform.rotation, Quaternion.LookRotation(qwert), Time.deltaTime *
+					var LookAtPos = NextCoverPointSystem.ActorWaypoint[indexA].position - Actor.transform.position;
+					Actor.transform.rotation = Quaternion.Slerp(Actor.transform.rotation, Quaternion.LookRotation(LookAtPos), Time.deltaTime *
 					                                            NextCoverPointSystem.ActorRotateTransitionSpeed);
 					Actor.transform.localEulerAngles = new Vector3(0, Actor.transform.localEulerAngles.y, 0);
 					GameObject.Find("Pritetix").GetComponentInChildren<PlayerAnimationData>().Run();
@@ -243,9 +243,9 @@ public class ActionPos : MonoBehaviour
 	}
 
 
-	public virtual void ActorPritetix(GameObject ro0k)
+	public virtual void ActorPritetix(GameObject actor)
 	{
-		Actor = ro0k;
+		Actor = actor;
 	}
 
 	public virtual void ResetFOV()

@@ -36,9 +36,9 @@ public class SpiderTankAI : UnityEngine.MonoBehaviour
 		RandomMode = new Action[] { StartCannonFunction, StartDrohneFireFunction };
 	}
 
-	public virtual void AllowDrohne(bool mee)
+	public virtual void AllowDrohne(bool allow)
 	{
-		AllowDrohneBomb = mee;
+		AllowDrohneBomb = allow;
 	}
 
 	public virtual void Start()
