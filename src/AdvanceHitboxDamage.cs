@@ -65,7 +65,7 @@ public partial class AdvanceHitboxDamage : MonoBehaviour
 			CreatePopup.transform.position = screenPos + SpawnOffset;
 			if (WeaponDataMultiplier[F22data] <= 1f && WeaponDataMultiplier[F22data] > 0)
 			{
-				((GUIText)CreatePopup.GetComponent(typeof(GUIText))).GetComponent<UnityEngine.GUIText>().text = Boo.Lang.Runtime.RuntimeServices.op_Addition("-", (object)Damaged);
+				((GUIText)CreatePopup.GetComponent(typeof(GUIText))).GetComponent<UnityEngine.GUIText>().text = Boo.Lang.Runtime.RuntimeServices.op_Addition("-", Damaged);
 				((GUIText)CreatePopup.GetComponent(typeof(GUIText))).GetComponent<UnityEngine.GUIText>().material.color = UnityEngine.Color.white;
 			}
 			else if (WeaponDataMultiplier[F22data] == 0)

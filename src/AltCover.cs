@@ -152,8 +152,8 @@ public class AltCover : MonoBehaviour
 	{
 		if (this.Actor != null)
 		{
-			F2000Weapon weapon = (F2000Weapon)(object)GameObject.Find("Pritetix").GetComponentInChildren(typeof(F2000Weapon));
-			PlayerAnimationData animationData = (PlayerAnimationData)(object)GameObject.Find("Pritetix").GetComponentInChildren(typeof(PlayerAnimationData));
+			F2000Weapon weapon = (F2000Weapon)GameObject.Find("Pritetix").GetComponentInChildren(typeof(F2000Weapon));
+			PlayerAnimationData animationData = (PlayerAnimationData)GameObject.Find("Pritetix").GetComponentInChildren(typeof(PlayerAnimationData));
 			if (!this.WarmUp)
 			{
 				if (Input.GetMouseButtonDown(0) && this.SwapGUI && this.SwapGUI.HitTest(Input.mousePosition) && this.SwapGUI.enabled)
@@ -166,7 +166,7 @@ public class AltCover : MonoBehaviour
 			{
 				if (this.index < this.Wayoints.CameraWaypoint.Length)
 				{
-					this.BackCamera.fieldOfView = Mathf.Lerp(this.BackCamera.fieldOfView, (float)60, Time.deltaTime * this.TransitioninSpeed * 1.2f);
+					this.BackCamera.fieldOfView = Mathf.Lerp(this.BackCamera.fieldOfView, 60, Time.deltaTime * this.TransitioninSpeed * 1.2f);
 					this.MainCamera.transform.position = Vector3.MoveTowards(this.MainCamera.transform.position, this.Wayoints.CameraWaypoint[this.index].position, Time.deltaTime * this.Wayoints.CameraTransitionSpeed);
 					this.MainCamera.transform.rotation = Quaternion.Lerp(this.MainCamera.transform.rotation, this.Wayoints.CameraWaypoint[this.index].rotation, Time.deltaTime * this.Wayoints.CameraTransitionSpeed);
 					if (this.MainCamera.transform.position == this.Wayoints.CameraWaypoint[this.index].position)
@@ -197,7 +197,7 @@ public class AltCover : MonoBehaviour
 				}
 				if (this.indexA >= this.Wayoints.ActorWaypoint.Length)
 				{
-					((F2000Weapon)(object)GameObject.Find("Pritetix").GetComponentInChildren(typeof(F2000Weapon))).ShootAlready = false;
+					((F2000Weapon)GameObject.Find("Pritetix").GetComponentInChildren(typeof(F2000Weapon))).ShootAlready = false;
 					animationData.StopCoverAnimation();
 					this.Actor.GetComponent<Animation>().Stop(this.RunAnimation);
 					weapon.ActorAimingAnimation();
@@ -270,7 +270,7 @@ public class AltCover : MonoBehaviour
 			{
 				if (this.index > 0)
 				{
-					this.BackCamera.fieldOfView = Mathf.Lerp(this.BackCamera.fieldOfView, (float)60, Time.deltaTime * this.TransitioninSpeed * 1.2f);
+					this.BackCamera.fieldOfView = Mathf.Lerp(this.BackCamera.fieldOfView, 60, Time.deltaTime * this.TransitioninSpeed * 1.2f);
 					this.MainCamera.transform.position = Vector3.MoveTowards(this.MainCamera.transform.position, this.Wayoints.CameraWaypoint[this.index - 1].position, Time.deltaTime * this.Wayoints.CameraTransitionSpeed);
 					this.MainCamera.transform.rotation = Quaternion.Lerp(this.MainCamera.transform.rotation, this.Wayoints.CameraWaypoint[this.index - 1].rotation, Time.deltaTime * this.Wayoints.CameraTransitionSpeed);
 					if (this.MainCamera.transform.position == this.Wayoints.CameraWaypoint[this.index - 1].position)
@@ -300,7 +300,7 @@ public class AltCover : MonoBehaviour
 				}
 				if (this.indexA <= 0)
 				{
-					((F2000Weapon)(object)GameObject.Find("Pritetix").GetComponentInChildren(typeof(F2000Weapon))).ShootAlready = false;
+					((F2000Weapon)GameObject.Find("Pritetix").GetComponentInChildren(typeof(F2000Weapon))).ShootAlready = false;
 					animationData.StopCoverAnimation();
 					this.Actor.GetComponent<Animation>().Stop(this.RunAnimation);
 					weapon.ActorAimingAnimation();
@@ -393,7 +393,7 @@ public class AltCover : MonoBehaviour
 			this.SwapCamBack = true;
 			this.SwapGo = false;
 			this.SwapCamGo = false;
-			Debug.Log((object)"goback");
+			Debug.Log("goback");
 		}
 		else
 		{
@@ -401,7 +401,7 @@ public class AltCover : MonoBehaviour
 			this.SwapCamGo = true;
 			this.SwapBack = false;
 			this.SwapCamBack = false;
-			Debug.Log((object)"goford");
+			Debug.Log("goford");
 		}
 	}
 
@@ -423,7 +423,7 @@ public class AltCover : MonoBehaviour
 			this.StartCoroutine(this.PlayerActionStuff.InZoneShootingScript.Starting());
 			if (GameObject.Find("ReloadUI") != null)
 			{
-				((ReloadGUI)(object)GameObject.Find("ReloadUI").GetComponent(typeof(ReloadGUI))).TextUpdate();
+				((ReloadGUI)GameObject.Find("ReloadUI").GetComponent(typeof(ReloadGUI))).TextUpdate();
 			}
 		}
 	}

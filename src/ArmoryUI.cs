@@ -41,7 +41,7 @@ public partial class ArmoryUI : MonoBehaviour
 
 	public virtual  void Customise()
 	{
-		UnityEngine.GameObject.Find("MoneyText").GetComponent<UnityEngine.GUIText>().text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("$", (object)Money), "|");
+		UnityEngine.GameObject.Find("MoneyText").GetComponent<UnityEngine.GUIText>().text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("$", Money), "|");
 		if (Weapons.Length > 0)
 		{
 			{
@@ -175,7 +175,7 @@ public partial class ArmoryUI : MonoBehaviour
 						}
 						else if (list[i].UnLocked && !list[i].Bought && list[i].Nombor != SelectWeapon)
 						{
-							desc.GetComponent<UnityEngine.GUIText>().text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(list[i].DescriptionText, "\n<color=#ffa500ff>PRICE : </color>"), (object)list[i].Price);
+							desc.GetComponent<UnityEngine.GUIText>().text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(list[i].DescriptionText, "\n<color=#ffa500ff>PRICE : </color>"), list[i].Price);
 							weaponName.GetComponent<UnityEngine.GUIText>().text = list[i].WeaponFullName;
 							list[i].Purchase.enabled = true;
 							list[i].Purchase.GetComponent<UnityEngine.GUITexture>().texture = PurchaseTexture;
@@ -229,7 +229,7 @@ public partial class ArmoryUI : MonoBehaviour
 								if (Money >= list[i].Price)
 								{
 									Money -= list[i].Price;
-									UnityEngine.GameObject.Find("MoneyText").GetComponent<UnityEngine.GUIText>().text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("$", (object)Money), "|");
+									UnityEngine.GameObject.Find("MoneyText").GetComponent<UnityEngine.GUIText>().text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("$", Money), "|");
 									list[i].Purchase.enabled = true;
 									list[i].Purchase.GetComponent<UnityEngine.GUITexture>().texture = CustomizeTexture;
 									UnityEngine.PlayerPrefs.SetString(Boo.Lang.Runtime.RuntimeServices.op_Addition(list[i].Weapon, "Bought"), Boo.Lang.Runtime.RuntimeServices.op_Addition(list[i].Weapon, "Bought"));

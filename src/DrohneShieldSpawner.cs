@@ -83,7 +83,7 @@ public class DrohneShieldSpawner : MonoBehaviour
 				UnityEngine.Object.Instantiate((UnityEngine.Object)this.SpawnSetting.LaunchSmoke, this.SpawnSetting.SpawnPosition.position, this.SpawnSetting.SpawnPosition.rotation);
 				this.GetComponent<AudioSource>().clip = this.SpawnSetting.LaunchSound;
 				this.GetComponent<AudioSource>().Play();
-				this.Actor = (GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)this.SpawnSetting.NPC, this.SpawnSetting.SpawnPosition.position, this.SpawnSetting.SpawnPosition.rotation);
+				this.Actor = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)this.SpawnSetting.NPC, this.SpawnSetting.SpawnPosition.position, this.SpawnSetting.SpawnPosition.rotation);
 				this.Actor.transform.parent = this.SpawnSetting.SpawnPosition;
 				this.AlreadySpawn = true;
 				this.indexA = 0;
@@ -100,7 +100,7 @@ public class DrohneShieldSpawner : MonoBehaviour
 			UnityEngine.Object.Instantiate((UnityEngine.Object)this.SpawnSetting.LaunchSmoke, this.SpawnSetting.SpawnPosition.position, this.SpawnSetting.SpawnPosition.rotation);
 			this.GetComponent<AudioSource>().clip = this.SpawnSetting.LaunchSound;
 			this.GetComponent<AudioSource>().Play();
-			this.Actor = (GameObject)(object)UnityEngine.Object.Instantiate((UnityEngine.Object)this.SpawnSetting.NPC, this.SpawnSetting.SpawnPosition.position, this.SpawnSetting.SpawnPosition.rotation);
+			this.Actor = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)this.SpawnSetting.NPC, this.SpawnSetting.SpawnPosition.position, this.SpawnSetting.SpawnPosition.rotation);
 			this.Actor.transform.parent = this.SpawnSetting.SpawnPosition;
 			this.AlreadySpawn = true;
 			this.MoveToNextCover();
@@ -133,7 +133,7 @@ public class DrohneShieldSpawner : MonoBehaviour
 			{
 				vector = this.NpcAiming.Target.position - this.Actor.transform.position;
 				this.Actor.transform.rotation = Quaternion.Slerp(this.Actor.transform.rotation, Quaternion.LookRotation(vector), Time.deltaTime * this.NpcAiming.AimingSpeed);
-				this.Actor.transform.localEulerAngles = new Vector3(this.Actor.transform.localEulerAngles.x, this.Actor.transform.localEulerAngles.y, (float)0);
+				this.Actor.transform.localEulerAngles = new Vector3(this.Actor.transform.localEulerAngles.x, this.Actor.transform.localEulerAngles.y, 0);
 			}
 			Vector3 vector2;
 			if (this.ActorMoveNow && this.indexA < this.NextCoverPointSystem.ActorWaypoint.Length)
@@ -141,7 +141,7 @@ public class DrohneShieldSpawner : MonoBehaviour
 				this.Actor.transform.position = Vector3.MoveTowards(this.Actor.transform.position, this.NextCoverPointSystem.ActorWaypoint[this.indexA].position, Time.deltaTime * this.NextCoverPointSystem.ActorMoveTransitionSpeed);
 				vector2 = this.NextCoverPointSystem.ActorWaypoint[this.indexA].position - this.Actor.transform.position;
 				this.Actor.transform.rotation = Quaternion.Slerp(this.Actor.transform.rotation, Quaternion.LookRotation(vector2), Time.deltaTime * this.NextCoverPointSystem.ActorRotateTransitionSpeed);
-				this.Actor.transform.localEulerAngles = new Vector3(this.Actor.transform.localEulerAngles.x, this.Actor.transform.localEulerAngles.y, (float)0);
+				this.Actor.transform.localEulerAngles = new Vector3(this.Actor.transform.localEulerAngles.x, this.Actor.transform.localEulerAngles.y, 0);
 				if (this.Actor.transform.position == this.NextCoverPointSystem.ActorWaypoint[this.indexA].position)
 				{
 					this.indexA++;
@@ -153,7 +153,7 @@ public class DrohneShieldSpawner : MonoBehaviour
 				if (this.ActorMoveNow)
 				{
 					this.Actor.SendMessage("WarmupCore");
-					((ShieldLaser)(object)this.Actor.GetComponentInChildren(typeof(ShieldLaser))).SetTarget(this.NpcAiming.Target);
+					((ShieldLaser)this.Actor.GetComponentInChildren(typeof(ShieldLaser))).SetTarget(this.NpcAiming.Target);
 					this.ActorMoveNow = false;
 				}
 			}

@@ -47,7 +47,7 @@ public class GenericAIWeapon : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if ((bool)Actor && !isUAV && !ForTurret)
+		if (Actor && !isUAV && !ForTurret)
 		{
 			Actor.GetComponent<Animation>()[ShootAnimation].weight = 0.5f;
 			Actor.GetComponent<Animation>()[ShootAnimation].wrapMode = WrapMode.Loop;
@@ -91,7 +91,7 @@ public class GenericAIWeapon : MonoBehaviour
 		}
 		GameObject Muzzle = UnityEngine.Object.Instantiate(MuzzleA, spawnPoint.position, spawnPoint.rotation) as GameObject;
 		int spin = UnityEngine.Random.Range(-360, 360);
-		Muzzle.transform.Rotate(0f, (float)spin * 0.01f, spin);
+		Muzzle.transform.Rotate(0f, spin * 0.01f, spin);
 		Muzzle.transform.parent = spawnPoint;
 		GetComponent<AudioSource>().PlayOneShot(ShootingSound, AudioListener.volume);
 		bulletsLeft--;
@@ -125,7 +125,7 @@ public class GenericAIWeapon : MonoBehaviour
 		Vector3 localPos = spawnPoint.TransformDirection(UnityEngine.Random.Range(0f - Recoil, Recoil), UnityEngine.Random.Range(0f - Recoil, Recoil), initialSpeed);
 		if (Physics.Raycast(base.transform.position, localPos, out hit, range, ShootingMask))
 		{
-			if ((bool)hit.rigidbody)
+			if (hit.rigidbody)
 			{
 				hit.rigidbody.AddForceAtPosition(force * localPos * 0.01f, hit.point);
 			}

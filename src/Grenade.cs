@@ -28,7 +28,7 @@ public class Grenade : MonoBehaviour
 	public virtual void Kill()
 	{
 		ParticleEmitter particles = (ParticleEmitter)GetComponentInChildren(typeof(ParticleEmitter));
-		if ((bool)particles)
+		if (particles)
 		{
 			particles.emit = false;
 		}

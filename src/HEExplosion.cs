@@ -41,12 +41,12 @@ public class HEExplosion : MonoBehaviour
 		Collider[] array = colliders;
 		foreach (Collider hit2 in array)
 		{
-			if ((bool)hit2.GetComponent<Rigidbody>() && hit2.tag != "BulletTagging")
+			if (hit2.GetComponent<Rigidbody>() && hit2.tag != "BulletTagging")
 			{
 				hit2.GetComponent<Rigidbody>().AddExplosionForce(explosionPower, explosionPos, explosionRadius, 3f);
 			}
 		}
-		if ((bool)GetComponent<ParticleEmitter>())
+		if (GetComponent<ParticleEmitter>())
 		{
 			GetComponent<ParticleEmitter>().emit = true;
 			yield return new WaitForSeconds(0.5f);

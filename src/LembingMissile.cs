@@ -42,10 +42,10 @@ public class LembingMissile : MonoBehaviour
 
 	public virtual void ApplyDamage(float damage)
 	{
-		if (!((double)hitPoints <= 0.0))
+		if (!(hitPoints <= 0))
 		{
 			hitPoints -= damage;
-			if ((double)hitPoints <= 0.0)
+			if (hitPoints <= 0)
 			{
 				Detonate();
 			}

@@ -74,7 +74,7 @@ public class CharacterDamagePlayer : MonoBehaviour
     public virtual void HealthGUIUpdate()
     {
         damagetaken = hitPoints / PrivatehitPoints;
-        if (damagetaken < 0) damagetaken = (float)0;
+        if (damagetaken < 0) damagetaken = 0;
 
         //Coloring the Blood based on the damagetaken!
         float Health = damagetaken * alpha;

@@ -66,7 +66,7 @@ public class CoreDamage : MonoBehaviour
     public virtual void HealthGUIUpdate()
     {
         damagetaken = hitPoints / PrivatehitPoints;
-        if (damagetaken < 0) damagetaken = (float)0;
+        if (damagetaken < 0) damagetaken = 0;
 
         //Changing the Environtment and Animating it!
         float Shakemath = damagetaken * (MaxShake - PrivateShake);

@@ -87,7 +87,7 @@ public class ActionMeleeAI : MonoBehaviour
 		if (Actor != null && ActorMoveNow)
 		{
 			Vector3 vector;
-			if (indexA < Extensions.get_length((Array)AttackWaypoint.ActorWaypoint))
+			if (indexA < Extensions.get_length(AttackWaypoint.ActorWaypoint))
 			{
 				Actor.transform.position = Vector3.MoveTowards(Actor.transform.position, AttackWaypoint.ActorWaypoint[indexA].position, Time.deltaTime * AttackWaypoint.ActorMoveTransitionSpeed);
 				vector = AttackWaypoint.ActorWaypoint[indexA].position - Actor.transform.position;
@@ -99,7 +99,7 @@ public class ActionMeleeAI : MonoBehaviour
 					indexA++;
 				}
 			}
-			else if (indexA == Extensions.get_length((Array)AttackWaypoint.ActorWaypoint))
+			else if (indexA == Extensions.get_length(AttackWaypoint.ActorWaypoint))
 			{
 				if (MA)
 				{
@@ -176,7 +176,7 @@ public class ActionMeleeAI : MonoBehaviour
 		Gizmos.DrawLine(AttackWaypoint.FinalTarget.position, transform.position);
 		if (AttackWaypoint.ActorWaypoint[0] != null)
 		{
-			for (int i = 0; i < Extensions.get_length((Array)AttackWaypoint.ActorWaypoint) - 1; i++)
+			for (int i = 0; i < Extensions.get_length(AttackWaypoint.ActorWaypoint) - 1; i++)
 			{
 				Gizmos.DrawIcon(AttackWaypoint.ActorWaypoint[i + 1].position, "Waypoint.png", true);
 				Gizmos.DrawIcon(AttackWaypoint.ActorWaypoint[i].position, "Waypoint.png", true);

@@ -24,18 +24,18 @@ public class LevelButtonGrid : MonoBehaviour
 
     public virtual void Start ()
     {
-        w = (int)((float)Screen.width * 0.17f);
-        h = (int)((float)Screen.height * 0.27f);
+        w = (int)(Screen.width * 0.17f);
+        h = (int)(Screen.height * 0.27f);
     }
 
     public virtual void OnGUI ()
     {
         int ILen = 2;
         int JLen = 5;
-        int offsetX = (int)((float)Screen.width * 0.05f);
-        int offsetY = (int)((float)Screen.height * 0.2f);
-        int buttonWidth = (int)((float)Screen.width * 0.17f);
-        int buttonHeight = (int)((float)Screen.height * 0.25f);
+        int offsetX = (int)(Screen.width * 0.05f);
+        int offsetY = (int)(Screen.height * 0.2f);
+        int buttonWidth = (int)(Screen.width * 0.17f);
+        int buttonHeight = (int)(Screen.height * 0.25f);
 
         for (int i = 0; i < ILen; i++) {
             for (int j = 0; j < JLen; j++) {

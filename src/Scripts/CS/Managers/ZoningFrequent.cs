@@ -65,7 +65,7 @@ public class ZoningFrequent : MonoBehaviour
 
 	public virtual void  Start()
 	{
-		if ((bool)GameObject.Find("SaveManager"))
+		if (GameObject.Find("SaveManager"))
 		{ Timer = (SaveSystem)GameObject.Find("SaveManager").GetComponent(typeof(SaveSystem)); }
 		return;
 	}
@@ -73,7 +73,7 @@ public class ZoningFrequent : MonoBehaviour
 	public virtual void  TriggerCoverThisZone()
 	{
 		PlayerActionStuff.InZoneCoverGUI.ActionScript = PlayerActionStuff.InZoneCoverSystem;
-		if ((bool)Timer)
+		if (Timer)
 		{
 			Timer.warmup = true;
 		}
@@ -116,7 +116,7 @@ public class ZoningFrequent : MonoBehaviour
 
 	public virtual void  StopTimer()
 	{
-		if ((bool)Timer)
+		if (Timer)
 		{
 			Timer.warmup = false;
 		}
@@ -128,7 +128,7 @@ public class ZoningFrequent : MonoBehaviour
 		score.Updatescore(KilledEnemy, true);
 		var Sccc = score.Getscore();
 		saveSystem.SaveScore(Sccc, levelName, zoneName);
-		if ((bool)Timer)
+		if (Timer)
 		{
 			Timer.warmup = false;
 		}
@@ -160,7 +160,7 @@ public class ZoningFrequent : MonoBehaviour
 	public virtual IEnumerator ReachedNextScene()
 	{
 		NextZone.NextZoneSpawner();
-		if ((bool)PlayerActionStuff.CoverPositionInNextArea)
+		if (PlayerActionStuff.CoverPositionInNextArea)
 		{
 			PlayerActionStuff.CoverPositionInNextArea.SetActive(true);
 		}
@@ -170,13 +170,13 @@ public class ZoningFrequent : MonoBehaviour
 		PlayerActionStuff.NextCoverSystem.Starting();
 		PlayerActionStuff.NextShootingScript.StartCoroutine(PlayerActionStuff.NextShootingScript.Starting());
 
-		if ((bool)PlayerActionStuff.CoverPositionInArea)
+		if (PlayerActionStuff.CoverPositionInArea)
 		{
 			PlayerActionStuff.CoverPositionInArea.SetActive(false);
 		}
 		((ReloadGUI)GameObject.Find("ReloadUI").GetComponent(typeof(ReloadGUI))).TextUpdate();
 
-		if ((bool)Timer)
+		if (Timer)
 		{
 			Timer.warmup = true;
 		}

@@ -99,7 +99,7 @@ public class ArmoryInfoUI : MonoBehaviour
                     if (Armories.Money >= weapons[index].AmmoPrice)
                     {
                         Armories.Money = Armories.Money - weapons[index].AmmoPrice;
-                        ((GUIText)((GameObject)GameObject.Find("MoneyText")).GetComponent(typeof(GUIText))).GetComponent<GUIText>().text = "$" + Armories.Money + "|";
+                        ((GUIText)GameObject.Find("MoneyText").GetComponent(typeof(GUIText))).GetComponent<GUIText>().text = "$" + Armories.Money + "|";
                         Armories.Weapons[weapons[index].Nombor].Ammo = Armories.Weapons[weapons[index].Nombor].Ammo + 1;
                         MagStock.GetComponent<GUIText>().text = Armories.Weapons[weapons[index].Nombor].Ammo.ToString();
                         PlayerPrefs.SetInt(weapons[index].Weapon + "Ammo", Armories.Weapons[weapons[index].Nombor].Ammo);

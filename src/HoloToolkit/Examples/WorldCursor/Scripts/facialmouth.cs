@@ -18,16 +18,16 @@ public class facialmouth : MonoBehaviour
 	
 	public virtual float BandVol(float fLow, float fHigh)
 	{
-		fLow = Mathf.Clamp((float)fLow, (float)20, (float)fMax);
-		fHigh = Mathf.Clamp(fHigh, (float)fLow, (float)fMax);
-		GetComponent<AudioSource>().GetSpectrumData(freqData, (int)0, FFTWindow.BlackmanHarris);
-		int n1 = (int)Mathf.Floor((float)(fLow * nSamples / fMax));
-		int n2 = (int)Mathf.Floor((float)(fHigh * nSamples / fMax));
-		float sum = (float)0;
+		fLow = Mathf.Clamp(fLow, 20, fMax);
+		fHigh = Mathf.Clamp(fHigh, fLow, fMax);
+		GetComponent<AudioSource>().GetSpectrumData(freqData, 0, FFTWindow.BlackmanHarris);
+		int n1 = (int)Mathf.Floor(fLow * nSamples / fMax);
+		int n2 = (int)Mathf.Floor(fHigh * nSamples / fMax);
+		float sum = 0;
 		int n = n1;
 		while (n <= n2)
 		{
-			sum += (float)(freqData[n]);
+			sum += freqData[n];
 			n += 1;
 		}
 		return sum / (n2 - n1 + 1);
@@ -42,8 +42,8 @@ public class facialmouth : MonoBehaviour
 	{
 		if (DialogueScript)
 		{
-			float DATACALL = Mathf.Clamp((float)BandVol((float)frqLow, (float)frqHigh) * volume * 2, (float)0, (float)100);
-			DATAREAD = Mathf.Lerp((float)0, DATACALL, (float)(Time.time * 0.1f));
+			float DATACALL = Mathf.Clamp(BandVol(frqLow, frqHigh) * volume * 2, 0, 100);
+			DATAREAD = Mathf.Lerp(0, DATACALL, Time.time * 0.1f);
 			if (TypeOfFaceposer == FaceposerType.UsePritetixFaceposer)
 			{
 				((PritetixFaceposer)DialogueScript.GetComponent(typeof(PritetixFaceposer))).FaceTalking(DATAREAD);
