@@ -385,9 +385,8 @@ public class AltCover : MonoBehaviour
 
 	public virtual void SwitchPosition()
 	{
-		var n = true;
 		this.swi = !this.swi;
-		if (this.swi == n)
+		if (this.swi)
 		{
 			this.SwapBack = true;
 			this.SwapCamBack = true;

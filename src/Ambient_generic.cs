@@ -47,8 +47,7 @@ public class Ambient_generic : MonoBehaviour
 
 	public virtual void  Randomize()
 	{
-		AudioClip cdd = SoundName[Random.Range(0, SoundName.Length)];
-		GetComponent<AudioSource>().clip = cdd;
+		GetComponent<AudioSource>().clip = SoundName[Random.Range(0, SoundName.Length)];
 		GetComponent<AudioSource>().Play();
 	}
 

@@ -61,8 +61,7 @@ public partial class BallisticShieldDamageIntake : MonoBehaviour
 		ShootingScript.CancelInvoke();
 		OnHurt = true;
 		ActionScript.ActorRiotMoveNow = false;
-		string inflict = null;
-		inflict = InflictAnimation[UnityEngine.Random.Range(0, InflictAnimation.Length)];
+		string inflict = InflictAnimation[UnityEngine.Random.Range(0, InflictAnimation.Length)];
 		Actor.GetComponent<UnityEngine.Animation>()[inflict].wrapMode = UnityEngine.WrapMode.Default;
 		Actor.GetComponent<UnityEngine.Animation>().CrossFade(inflict);
 		yield return new WaitForSeconds(Actor.GetComponent<UnityEngine.Animation>()[inflict].length);

@@ -71,8 +71,7 @@ public class DrohneShieldSpawner : MonoBehaviour
 
 	public virtual IEnumerator Start()
 	{
-		bool a = true;
-		if (this.SpawnSetting.AllowSpawning && this.SpawnSetting.SpawnAtEarly == a)
+		if (this.SpawnSetting.AllowSpawning && this.SpawnSetting.SpawnAtEarly)
 		{
 			if (this.Actor == null)
 			{
@@ -111,11 +110,10 @@ public class DrohneShieldSpawner : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool a = true;
-		if (this.SpawnSetting.AllowSpawning && this.SpawnSetting.AutomaticSpawnWhenLastDestroyed == a && this.Actor == null)
+		if (this.SpawnSetting.AllowSpawning && this.SpawnSetting.AutomaticSpawnWhenLastDestroyed && this.Actor == null)
 		{
 			this.ActorMoveNow = false;
-			if (this.AlreadySpawn == a)
+			if (this.AlreadySpawn)
 			{
 				this.AlreadySpawn = false;
 				this.indexA = 0;

@@ -21,7 +21,7 @@ public class Grenade : MonoBehaviour
 	{
 		GetComponent<AudioSource>().PlayOneShot(FragTick, AudioListener.volume);
 		yield return new WaitForSeconds(timeOut);
-		GameObject Zaza = UnityEngine.Object.Instantiate(explosion, base.transform.localPosition, base.transform.localRotation) as GameObject;
+		UnityEngine.Object.Instantiate(explosion, base.transform.localPosition, base.transform.localRotation);
 		Kill();
 	}
 

@@ -18,8 +18,7 @@ public class HEExplosion : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		Vector3 explosionPos = base.transform.position;
-		AudioClip BoomNose = BoomSound[UnityEngine.Random.Range(0, BoomSound.Length)];
-		GetComponent<AudioSource>().clip = BoomNose;
+		GetComponent<AudioSource>().clip = BoomSound[UnityEngine.Random.Range(0, BoomSound.Length)];
 		GetComponent<AudioSource>().Play();
 		Collider[] colliders = Physics.OverlapSphere(explosionPos, explosionRadius);
 		foreach (Collider hit in colliders)

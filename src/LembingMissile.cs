@@ -26,14 +26,13 @@ public class LembingMissile : MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		bool DaTrue = true;
 		base.transform.position = base.transform.position + base.transform.forward * MissileSpeed * Time.deltaTime;
 		Ray MyRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit Point = default(RaycastHit);
 		bool PointFound = Physics.Raycast(MyRay, out Point, float.PositiveInfinity);
 		Vector3 PointHit = Point.point;
 		Vector3 PointDir = PointHit - base.transform.position;
-		if (aiming == DaTrue && PointFound)
+		if (aiming && PointFound)
 		{
 			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.LookRotation(PointDir), MissileRotation * Time.deltaTime);
 			base.transform.localEulerAngles = new Vector3(base.transform.localEulerAngles.x, base.transform.localEulerAngles.y, 0f);

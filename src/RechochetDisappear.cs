@@ -17,8 +17,7 @@ public class RechochetDisappear : MonoBehaviour
 
 	public virtual void Start()
 	{
-		AudioClip Richo = RichoSound[UnityEngine.Random.Range(0, RichoSound.Length)];
-		GetComponent<AudioSource>().clip = Richo;
+		GetComponent<AudioSource>().clip = RichoSound[UnityEngine.Random.Range(0, RichoSound.Length)];
 		GetComponent<AudioSource>().Play();
 	}
 

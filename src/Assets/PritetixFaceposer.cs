@@ -35,20 +35,18 @@ public void EyeBlinking () {
 startblink=true;
 }
 public void Update () {
-bool tru = true;
 if(Activated==true){
 MorphAmount = Mathf.Lerp (MorphAmount , 100 , Time.deltaTime*MorphSpeed);
 skinnedMeshRenderer.SetBlendShapeWeight (MorphNumber, MorphAmount);
 }
-if(RandomBlinking == tru)
+if(RandomBlinking)
 BlinkNow();
 
-if(RandomFace == tru)
+if(RandomFace)
 FaceRandomNow();
 }
 public void BlinkNow () {
-bool tru = true;
-if(startblink==tru){
+if(startblink){
 skinnedMeshRenderer.SetBlendShapeWeight (0, blendOne);
 blendOne = blendOne + BlinkingSpeed;
 }
@@ -56,7 +54,7 @@ if(blendOne >= 100){
 startblinkB=true;
 startblink=false;
 }
-if(startblinkB == tru){
+if(startblinkB){
 skinnedMeshRenderer.SetBlendShapeWeight (0, blendOne);
 blendOne = blendOne - BlinkingSpeed;
 }
@@ -81,7 +79,6 @@ public void Ranme () {
 		}
 }
 public void FaceRandomNow () {
-bool tru = true;
 foreach(int item in RandomLow)
  	{
 	skinnedMeshRenderer.SetBlendShapeWeight (item, blendtwo);
@@ -92,11 +89,11 @@ foreach(int item in RandomLow)
     }
 
 		
-		if(plusyes == tru){
+		if(plusyes){
 		blendtwo = blendtwo + faceSpeed;
 		blendthree = blendthree + faceSpeed;
 		}
-		if(minusyes == tru){
+		if(minusyes){
 		blendtwo = blendtwo - faceSpeed;
 		blendthree = blendthree - faceSpeed;
 		}

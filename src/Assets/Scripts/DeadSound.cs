@@ -9,8 +9,7 @@ public class DeadSound : MonoBehaviour
 
     public virtual void Start()
     {
-        AudioClip bia = dieSound[Random.Range(0, dieSound.Length)];
-        GetComponent<AudioSource>().clip = bia;
+        GetComponent<AudioSource>().clip = dieSound[Random.Range(0, dieSound.Length)];
         GetComponent<AudioSource>().Play();
     }
 

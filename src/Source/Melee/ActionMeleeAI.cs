@@ -30,8 +30,7 @@ public class ActionMeleeAI : MonoBehaviour
 
 	public virtual IEnumerator Start()
 	{
-		bool flag = true;
-		if (SpawnSetting.Spawning && SpawnSetting.SpawnAtEarly == flag)
+		if (SpawnSetting.Spawning && SpawnSetting.SpawnAtEarly)
 		{
 			yield return new WaitForSeconds(SpawnSetting.SpawnAtEarlyDelay);
 			Actor = (GameObject)Instantiate(SpawnSetting.NPC, SpawnSetting.SpawnPosition.position, SpawnSetting.SpawnPosition.rotation);
@@ -73,11 +72,10 @@ public class ActionMeleeAI : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
-		if (SpawnSetting.Spawning && SpawnSetting.AutomaticSpawnWhenLastDestroyed == flag && Actor == null)
+		if (SpawnSetting.Spawning && SpawnSetting.AutomaticSpawnWhenLastDestroyed && Actor == null)
 		{
 			ActorMoveNow = false;
-			if (AlreadySpawn == flag)
+			if (AlreadySpawn)
 			{
 				AlreadySpawn = false;
 				indexA = 0;

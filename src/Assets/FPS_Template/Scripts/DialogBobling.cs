@@ -23,9 +23,7 @@ public class DialogBobling : MonoBehaviour
 
     public virtual void Update()
     {
-        var UseYes = true;
-
-        if (Bobling == UseYes)
+        if (Bobling)
             if (BOB)
             {
                 Vector3 pos = transform.position;

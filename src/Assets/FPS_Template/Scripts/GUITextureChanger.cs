@@ -33,8 +33,7 @@ public class GUITextureChanger : MonoBehaviour {
 	if (Activated == true)
 		{
 		GUItap.GUItaptexture.GetComponent<GUITexture>().enabled = true;		
-		bool DC = true;
-		if (GUItap.GUItaptexture.GetComponent<GUITexture>().enabled == DC)
+		if (GUItap.GUItaptexture.GetComponent<GUITexture>().enabled)
 		{
 				if (ne < GUItap.GUI2d.Length - 0.9f)
 				ne += GUItap.speedchange * Time.deltaTime;

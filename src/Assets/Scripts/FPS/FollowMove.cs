@@ -28,23 +28,20 @@ public class FollowMove : MonoBehaviour {
 			SourceObject.position = Vector3.Lerp(SourceObject.position, TargetObject.position, Time.deltaTime * speed);
 			
 			if (xStay){
-				var a = 0;
 				Vector3 pos = SourceObject.position;
-				pos.x = a;
+				pos.x = 0;
 				SourceObject.position = pos;
 			}
 			
 			if (yStay){
-				var b = 0;
 				Vector3 pos = SourceObject.position;
-				pos.y = b;
+				pos.y = 0;
 				SourceObject.position = pos;
 			}
 			
 			if (zStay){
-				var c = 0;
 				Vector3 pos = SourceObject.position;
-				pos.z = c;
+				pos.z = 0;
 				SourceObject.position = pos;
 			}
 		}
@@ -54,23 +51,20 @@ public class FollowMove : MonoBehaviour {
 			SourceObject.localPosition = Vector3.Lerp(SourceObject.localPosition, TargetObject.localPosition, Time.deltaTime * speed);
 		
 			if (xStay){
-				var aa = 0;
 				Vector3 localPos = SourceObject.localPosition;
-				localPos.x = aa;
+				localPos.x = 0;
 				SourceObject.localPosition = localPos;
 			}
 			
 			if (yStay){
-				var bb = 0;
 				Vector3 localPos = SourceObject.localPosition;
-				localPos.y = bb;
+				localPos.y = 0;
 				SourceObject.localPosition = localPos;
 			}
 			
 			if (zStay){
-				var cc = 0;
 				Vector3 localPos = SourceObject.localPosition;
-				localPos.z = cc;
+				localPos.z = 0;
 				SourceObject.localPosition = localPos;
 			}			
 		}

@@ -16,10 +16,9 @@ public class GameObjectEnabler : MonoBehaviour
 
     public virtual void OnMouseDown ()
     {
-        bool enable = true;
         int enabledIndex;
         int disabledIndex;
-        if (isEnabled == enable) {
+        if (isEnabled) {
             enabledIndex = 0;
             for (; enabledIndex < enabledGameObject.Length; enabledIndex++)
                 enabledGameObject[enabledIndex].SetActive(true);

@@ -102,8 +102,7 @@ public class ZoningFrequent : MonoBehaviour
 		}
 		if (KilledEnemy >= TotalEnemy && children == 0 && trigger)
 		{
-			var sccc = score.Getscore();
-			saveSystem.SaveScore(sccc, levelName, zoneName);
+			saveSystem.SaveScore(score.Getscore(), levelName, zoneName);
 			StartCoroutine(GoNextScene());
 			trigger = false;
 		}
@@ -126,8 +125,7 @@ public class ZoningFrequent : MonoBehaviour
 	public virtual IEnumerator GoNextScene()
 	{
 		score.Updatescore(KilledEnemy, true);
-		var Sccc = score.Getscore();
-		saveSystem.SaveScore(Sccc, levelName, zoneName);
+		saveSystem.SaveScore(score.Getscore(), levelName, zoneName);
 		if (Timer)
 		{
 			Timer.warmup = false;
@@ -193,10 +191,9 @@ public class ZoningFrequent : MonoBehaviour
 
 	public virtual void NextZoneSpawner()
 	{
-		bool YES = true;
 		foreach (ActionPosAI ab  in  AIsCoverSystem)
 		{
-			if (ab.SpawnSetting.Spawning == YES)
+			if (ab.SpawnSetting.Spawning)
 			{
 				StartCoroutine(ab.SpawnNow());
 			} else {

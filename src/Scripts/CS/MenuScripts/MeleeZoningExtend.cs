@@ -27,11 +27,10 @@ public class MeleeZoningExtend : MonoBehaviour
 
 	public virtual void NextZoneSpawner()
 	{
-		bool YES = true;
 		if (zoneparent.Inherit && !SpawnOnceCall)
 		{
 			SpawnOnceCall = true;
-			if (MeleeActionScript.SpawnSetting.Spawning == YES)
+			if (MeleeActionScript.SpawnSetting.Spawning)
 			{
 				StartCoroutine(MeleeActionScript.SpawnNow());
 			}

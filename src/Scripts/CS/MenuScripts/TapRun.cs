@@ -53,7 +53,6 @@ public class TapRun : MonoBehaviour
 
 	public virtual void  LateUpdate()
 	{
-		bool trr = true;
 		if (Activated)
 		{
 			if (Actor != null)
@@ -87,7 +86,7 @@ public class TapRun : MonoBehaviour
 			{
 				GUItap.GUItaptexture.GetComponent<GUITexture>().enabled = false;
 			}
-			if ((GUItap.GUItaptexture.GetComponent<GUITexture>().enabled == trr))
+			if (GUItap.GUItaptexture.GetComponent<GUITexture>().enabled)
 			{
 				if (frameIndex < GUItap.GUI2d.Length - 0.9f)
 				{

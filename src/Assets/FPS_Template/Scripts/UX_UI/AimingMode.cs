@@ -51,12 +51,10 @@ public class AimingMode : MonoBehaviour
 
     public virtual void Update()
     {
-        bool Ah = true;
-
         if (Input.GetMouseButtonDown(0))  // Left mouse button pressed
         if (AimGUI.HitTest(Input.mousePosition))
-        if (AimGUI.enabled == Ah)	
-        if (gameObject.activeSelf == Ah)
+        if (AimGUI.enabled)	
+        if (gameObject.activeSelf)
         {
         SwitchAiming();          				
         }
@@ -64,9 +62,8 @@ public class AimingMode : MonoBehaviour
 
 	public virtual void SwitchAiming()
 	{
-	bool Go = true;
 	swi = !swi;
-	if (swi == Go)
+	if (swi)
 	{
 	FireGUI.enabled = true;
 	AimGUI.texture = AimGUITexture[1];

@@ -63,11 +63,10 @@ public class ActionPos : MonoBehaviour
 
 	public virtual void Start()
 	{
-		var bb = true;
 		if (!haveAltCover
 		    && GameObject.Find("SwapGUI"))
 			GameObject.Find("SwapGUI").GetComponent<GUITexture>().enabled = false;
-		if (OnStartPlay == bb)
+		if (OnStartPlay)
 		{
 			MainCamera.transform.position = CameraPos.position;
 			MainCamera.transform.rotation = CameraPos.rotation;
@@ -161,11 +160,10 @@ public class ActionPos : MonoBehaviour
 
 	public virtual void SwitchPosition()
 	{
-		var bb = true;
 		if (safety)
 		{
 			swi = !swi;
-			if (swi == bb)
+			if (swi)
 			{
 				StartCoroutine(ExecuteCover());
 				safety = false;

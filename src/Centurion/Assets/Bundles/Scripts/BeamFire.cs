@@ -98,19 +98,16 @@ public class BeamFire : MonoBehaviour {
                 }
 
                 if (LaserMuzzle.transform.localScale.x >= VoriginalLaserMuzzle.x) {
-                    float Xsca = 0.1f;
                     Vector3 Xscale = LaserMuzzle.transform.localScale;
-                    Xscale.x = Xsca;
+                    Xscale.x = 0.1f;
                     LaserMuzzle.transform.localScale = Xscale;
 
-                    float Ysca = 0.1f;
                     Vector3 Yscale = LaserMuzzle.transform.localScale;
-                    Yscale.y = Ysca;
+                    Yscale.y = 0.1f;
                     LaserMuzzle.transform.localScale = Yscale;
 
-                    float Zsca = 0.1f;
                     Vector3 Zscale = LaserMuzzle.transform.localScale;
-                    Zscale.z = Zsca;
+                    Zscale.z = 0.1f;
                     LaserMuzzle.transform.localScale = Zscale;
                 }
             }
