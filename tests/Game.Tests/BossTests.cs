@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
 
-// Jobs 9-11: boss cores and shields, boss attacks, laser hazards.
+// Boss cores and shields, boss attacks, laser hazards.
 public class BossTests : SceneTest
 {
 	static void Run(float seconds) { Engine.RunSeconds(seconds); }

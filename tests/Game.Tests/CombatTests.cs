@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5-8: enemy health, destructible props, combat zones, enemy weapons and projectiles.
+// Enemy health, destructible props, combat zones, enemy weapons and projectiles.
 public class CombatTests : SceneTest
 {
 	static GameObject G(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
@@ -118,7 +118,7 @@ public class CombatTests : SceneTest
 	}
 
 	[Fact]
-	public void Job5_EnemyDiesIntoItsPoseAndTheZoneCountsTheKill()
+	public void EnemyDiesIntoItsPoseAndTheZoneCountsTheKill()
 	{
 		var zone = Zone("Zone", "A");
 		var spawn = G("Spawn", zone.transform, 2, 0, 5);
@@ -156,7 +156,7 @@ public class CombatTests : SceneTest
 	}
 
 	[Fact]
-	public void Job6_PropsBreakAfterTheirDelayAndTellTheirTrigger()
+	public void PropsBreakAfterTheirDelayAndTellTheirTrigger()
 	{
 		Box(G("Floor", null, 0, -1, 0), new Vector3(80, 1, 80));
 		var counter = C<math_counter>(G("Counter"));
@@ -238,7 +238,7 @@ public class CombatTests : SceneTest
 	}
 
 	[Fact]
-	public void Job7_ZoneFightsItsEnemyThenHandsOnToTheFinalZone()
+	public void ZoneFightsItsEnemyThenHandsOnToTheFinalZone()
 	{
 		var player = Scene(12);
 		var p = player.gameObject;
@@ -338,7 +338,7 @@ public class CombatTests : SceneTest
 	}
 
 	[Fact]
-	public void Job7_ZoneThatDoesNotSpawnHandsOnABackupSoldier()
+	public void ZoneThatDoesNotSpawnHandsOnABackupSoldier()
 	{
 		var player = Scene(12);
 		var z = Zone("Zone2", "B");
@@ -354,7 +354,7 @@ public class CombatTests : SceneTest
 	}
 
 	[Fact]
-	public void Job7_MeleeSpawnsOnHandOnAndStrikesFor200()
+	public void MeleeSpawnsOnHandOnAndStrikesFor200()
 	{
 		var player = Scene(0);
 		player.hitPoints = 300;
@@ -386,7 +386,7 @@ public class CombatTests : SceneTest
 	}
 
 	[Fact]
-	public void Job8_AIWeaponsHitReloadAndShotgunsFireFivePellets()
+	public void AIWeaponsHitReloadAndShotgunsFireFivePellets()
 	{
 		var player = Scene(10);
 		player.hitPoints = 1000;
@@ -424,7 +424,7 @@ public class CombatTests : SceneTest
 	}
 
 	[Fact]
-	public void Job8_TurretRetractsWarmsUpAndFiresBursts()
+	public void TurretRetractsWarmsUpAndFiresBursts()
 	{
 		var player = Scene(10);
 		player.hitPoints = 1000;
@@ -468,7 +468,7 @@ public class CombatTests : SceneTest
 	}
 
 	[Fact]
-	public void Job8_MissilesAndShellExplodeOnContactOrTimeOut()
+	public void MissilesAndShellExplodeOnContactOrTimeOut()
 	{
 		Scene(-5, false);
 		foreach (var (tag, x, w) in new[] { ("BulletTagging", -1.5f, 4f), ("Orb", 3f, 1f), ("Untagged", 0f, 20f) })

@@ -2,14 +2,14 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 21-23: cameras and look-at, effects, music and sound.
+// Cameras and look-at, effects, music and sound.
 public class PresentationTests : SceneTest
 {
 	static float Yaw(Transform t) { return Mathf.DeltaAngle(0, t.localEulerAngles.y); }
 	static float Pitch(Transform t) { return Mathf.DeltaAngle(0, t.localEulerAngles.x); }
 	static Vector2 Offset(Material m) { return (Vector2)m.Get("_MainTexOffset"); }
 
-	// Job 21: CameraFollow turns the "Main Camera" to its target; when Temporary it lets go after 5 s and resets.
+	// CameraFollow turns the "Main Camera" to its target; when Temporary it lets go after 5 s and resets.
 	[Fact]
 	public void CameraFollowTurnsMainCameraThenLetsGo()
 	{
@@ -195,7 +195,7 @@ public class PresentationTests : SceneTest
 		Assert.True(Quaternion.Angle(GameObject.Find("DummyB forNeck").transform.localRotation, Quaternion.identity) < 1f);
 	}
 
-	// Job 22: texture offsets. AnimatedTexture steps through its cells by time; TextureScroll pans every material.
+	// Texture offsets. AnimatedTexture steps through its cells by time; TextureScroll pans every material.
 	[Fact]
 	public void TextureOffsetsFollowTime()
 	{
@@ -360,7 +360,7 @@ public class PresentationTests : SceneTest
 		foreach (var g in all) Assert.InRange((g.transform.position - rer.transform.position).magnitude, 0f, 3f);
 	}
 
-	// Job 23: AudioController plays level music fading in to the source's volume, fades out, plays the score music.
+	// AudioController plays level music fading in to the source's volume, fades out, plays the score music.
 	[Fact]
 	public void AudioControllerMusicAndFades()
 	{

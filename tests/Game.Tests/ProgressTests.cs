@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static UnityEngine.PlayerPrefs;
 
-// Jobs 12-14: the save system and results, the armory on GUITextures, the armory on UI.
+// The save system and results, the armory on GUITextures, the armory on UI.
 public class ProgressTests : SceneTest
 {
 	static AudioClip Clip(string name) { return new AudioClip { name = name, length = 1f }; }
@@ -54,7 +54,7 @@ public class ProgressTests : SceneTest
 	}
 
 	[Fact]
-	public void Job12_ShowScoreListsKillsRevealsScoresAndSavesPrefs()
+	public void ShowScoreListsKillsRevealsScoresAndSavesPrefs()
 	{
 		SetInt("Money", 100);
 		SetInt("UnlockedLevel", 2);
@@ -86,7 +86,7 @@ public class ProgressTests : SceneTest
 	}
 
 	[Fact]
-	public void Job12_TimerRollsOverTimeScoreIsZeroPastMaximumAndLevelOnlyUnlocksUpward()
+	public void TimerRollsOverTimeScoreIsZeroPastMaximumAndLevelOnlyUnlocksUpward()
 	{
 		SetInt("UnlockedLevel", 5);
 		SetString("BestTimeLevel_1", "0:0:9:50"); // an earlier, faster run
@@ -113,7 +113,7 @@ public class ProgressTests : SceneTest
 
 	// A kill popup over an enemy: "+$N" and N more Money when the game is paid, "DEAD!" when it is free.
 	[Fact]
-	public void Job12_KillPopupPaysByGameType()
+	public void KillPopupPaysByGameType()
 	{
 		Add<Camera>("Main Camera").tag = "MainCamera";
 		var popup = Engine.Prefab(Add<GUIText>("Popup"));
@@ -239,7 +239,7 @@ public class ProgressTests : SceneTest
 	}
 
 	[Fact]
-	public void Job13_ArmoryShowsWeaponsAndBuysOne()
+	public void ArmoryShowsWeaponsAndBuysOne()
 	{
 		SetInt("Money", 1000);
 		SetInt("SelectWeapon", 1);
@@ -272,7 +272,7 @@ public class ProgressTests : SceneTest
 
 	// An owned weapon's Purchase button opens its info: Equip, a magazine for AmmoPrice up to 100, Back.
 	[Fact]
-	public void Job13_ArmoryInfoEquipsBuysAmmoAndGoesBack()
+	public void ArmoryInfoEquipsBuysAmmoAndGoesBack()
 	{
 		SetInt("Money", 500);
 		SetInt("SelectWeapon", 1);
@@ -314,7 +314,7 @@ public class ProgressTests : SceneTest
 	// The menu on a first run and after: ArmoryDefault locks the armory tile (a LevelController) below level 2, ArmoryDefaultUI
 	// the armory button and saves GameType from its setting; both save the first-run prefs. Then the cheat button.
 	[Fact]
-	public void Job13And14_FirstRunDefaultsArmoryLockGameTypeAndCheat()
+	public void FirstRunDefaultsArmoryLockGameTypeAndCheat()
 	{
 		Texture2D tileLocked = new Texture2D(), tileOpen = new Texture2D();
 		SetInt("M4Ammo", 7);
@@ -350,7 +350,7 @@ public class ProgressTests : SceneTest
 		Assert.Equal("8 99999 SniperUnlocked", GetInt("UnlockedLevel") + " " + GetInt("Money") + " " + GetString("SniperUnlocked"));
 	}
 
-	// Job 14: the same armory on UI Images; the thumbnails' buttons call ArmoryUI.Tekan(n).
+	// The same armory on UI Images; the thumbnails' buttons call ArmoryUI.Tekan(n).
 	ArmoryUI UiArmory()
 	{
 		var armory = Add<ArmoryUI>("Armory");
@@ -366,7 +366,7 @@ public class ProgressTests : SceneTest
 	}
 
 	[Fact]
-	public void Job14_ArmoryUITekanBuysOpensInfoEquipsAndGoesBack()
+	public void ArmoryUITekanBuysOpensInfoEquipsAndGoesBack()
 	{
 		SetInt("Money", 1000);
 		SetInt("SelectWeapon", 1);

@@ -4,7 +4,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 18-20: level logic, dialogue and cutscene actions, on scenes built as the levels set them up.
+// Level logic, dialogue and cutscene actions, on scenes built as the levels set them up.
 public class ScriptingTests : SceneTest
 {
 	// A level object that logs the messages it gets, and when.
@@ -46,7 +46,7 @@ public class ScriptingTests : SceneTest
 		return a;
 	}
 
-	// ---- 18. Level logic ----
+	// ---- Level logic ----
 
 	[Fact]
 	public void RelaySendsEachOutputAfterTheSummedDelays()
@@ -250,7 +250,7 @@ public class ScriptingTests : SceneTest
 		Assert.Equal((0f, 1), (scroll.verticalNormalizedPosition, ended));
 	}
 
-	// ---- 19. Dialogue ----
+	// ---- Dialogue ----
 
 	PauseControl pause;
 	GUITexture chatBox, portrait;
@@ -387,7 +387,7 @@ public class ScriptingTests : SceneTest
 		Assert.Null(none.ChatArray);
 	}
 
-	// ---- 20. Cutscene actions ----
+	// ---- Cutscene actions ----
 
 	static Action_sequences Step(string name, Vector3 at, GameObject actor, MoveBehaviour move, ActionKamen act, TriggerActionSequence next)
 	{
