@@ -22,16 +22,16 @@ public class FreeRoamCamera : MonoBehaviour {
         float camX = Input.GetAxis("Mouse X") * sensitivityX;
         float camY = Input.GetAxis("Mouse Y") * sensitivityY;
 
-        float camm = Input.GetAxis("Horizontal") * 0.2f;
-        float cam = Input.GetAxis("Vertical") * 0.2f;
+        float strafe = Input.GetAxis("Horizontal") * 0.2f;
+        float forward = Input.GetAxis("Vertical") * 0.2f;
 
         if(Input.GetMouseButton(1)) {
             ChangeHeading(camX);
             ChangePitch(-camY);
         }
 
-        Strafe(camm);
-        MoveForwards(cam);
+        Strafe(strafe);
+        MoveForwards(forward);
 	}
 
     public void MoveForwards(float aVal) {

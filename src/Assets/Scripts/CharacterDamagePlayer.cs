@@ -44,9 +44,9 @@ public class CharacterDamagePlayer : MonoBehaviour
         StartCoroutine(PlayStepSounds());
     }
 
-    public virtual void NewDeadBody(Transform nya)
+    public virtual void NewDeadBody(Transform deadBody)
     {
-        deadReplacement = nya;
+        deadReplacement = deadBody;
     }
 
     public virtual IEnumerator Regenerate()

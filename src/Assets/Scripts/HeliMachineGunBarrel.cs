@@ -58,22 +58,22 @@ public class HeliMachineGunBarrel : MonoBehaviour
         Component[] allSound = GetComponents(typeof(AudioSource));
         RocketSound = (AudioSource)allSound[1];
 
-        foreach(RatoBone i in RotationBone)
+        foreach(RatoBone bone in RotationBone)
         {
-            i.DumA = new GameObject("DummyA for" + i.Bone.transform.name);
-            i.DumB = new GameObject("DummyB for" + i.Bone.transform.name);
-            i.DumC = new GameObject("DummyC for" + i.Bone.transform.name);
-            i.DumA.transform.position = i.Bone.transform.position;
+            bone.DumA = new GameObject("DummyA for" + bone.Bone.transform.name);
+            bone.DumB = new GameObject("DummyB for" + bone.Bone.transform.name);
+            bone.DumC = new GameObject("DummyC for" + bone.Bone.transform.name);
+            bone.DumA.transform.position = bone.Bone.transform.position;
 
-            i.DumB.transform.position = i.Bone.transform.position;
-            i.DumB.transform.localRotation = i.Bone.transform.root.localRotation;
-            i.DumB.transform.parent = i.Bone.transform.root.transform;
-            i.DumC.transform.parent = i.Bone.transform.root.transform;
+            bone.DumB.transform.position = bone.Bone.transform.position;
+            bone.DumB.transform.localRotation = bone.Bone.transform.root.localRotation;
+            bone.DumB.transform.parent = bone.Bone.transform.root.transform;
+            bone.DumC.transform.parent = bone.Bone.transform.root.transform;
 
-            i.DumA.transform.position = i.Bone.transform.position;
-            i.DumA.transform.parent = i.DumB.transform;
-            i.DumA.transform.rotation = i.Bone.transform.rotation;
-            i.ActivateTarget = true;
+            bone.DumA.transform.position = bone.Bone.transform.position;
+            bone.DumA.transform.parent = bone.DumB.transform;
+            bone.DumA.transform.rotation = bone.Bone.transform.rotation;
+            bone.ActivateTarget = true;
         }
 
         GetComponent<Animation>()["rotoronly"].weight = 0.5f;
@@ -89,24 +89,24 @@ public class HeliMachineGunBarrel : MonoBehaviour
     {
         if (AllowShootingMG && Target != null)((GenericAIWeapon)transform.GetComponentInChildren(typeof(GenericAIWeapon))).FireME(Target.position);
 
-        foreach (RatoBone i in RotationBone) if (Target != null)
+        foreach (RatoBone bone in RotationBone) if (Target != null)
             {
-                i.DumB.transform.position = i.Bone.transform.position;
-                i.DumC.transform.position = Target.position;
-                if (i.ActivateTarget == true)
+                bone.DumB.transform.position = bone.Bone.transform.position;
+                bone.DumC.transform.position = Target.position;
+                if (bone.ActivateTarget == true)
                 {
-                    i.Bone.rotation = i.DumA.transform.rotation;
-                    Vector3 look = i.DumC.transform.localPosition - i.DumB.transform.localPosition;
-                    i.DumB.transform.localRotation = Quaternion.Slerp(i.DumB.transform.localRotation, Quaternion.LookRotation(look), Time.deltaTime * i.LookSpeed);
-                    if (i.LimitAxisX) if (i.NoLimitAngle)i.x = i.DumB.transform.localEulerAngles.x; else i.x = ClampAngle(i.DumB.transform.localEulerAngles.x, -i.LimitAngle, i.LimitAngle); else i.x = 0;
-                    if (i.LimitAxisY) if (i.NoLimitAngle)i.y = i.DumB.transform.localEulerAngles.y; else i.y = ClampAngle(i.DumB.transform.localEulerAngles.y, -i.LimitAngle, i.LimitAngle); else i.y = 0;
-                    if (i.LimitAxisZ) if (i.NoLimitAngle)i.z = i.DumB.transform.localEulerAngles.z; else i.z = ClampAngle(i.DumB.transform.localEulerAngles.z, -i.LimitAngle, i.LimitAngle); else i.z = 0;
-                    i.DumB.transform.localEulerAngles = new Vector3(i.x, i.y, i.z);
+                    bone.Bone.rotation = bone.DumA.transform.rotation;
+                    Vector3 look = bone.DumC.transform.localPosition - bone.DumB.transform.localPosition;
+                    bone.DumB.transform.localRotation = Quaternion.Slerp(bone.DumB.transform.localRotation, Quaternion.LookRotation(look), Time.deltaTime * bone.LookSpeed);
+                    if (bone.LimitAxisX) if (bone.NoLimitAngle)bone.x = bone.DumB.transform.localEulerAngles.x; else bone.x = ClampAngle(bone.DumB.transform.localEulerAngles.x, -bone.LimitAngle, bone.LimitAngle); else bone.x = 0;
+                    if (bone.LimitAxisY) if (bone.NoLimitAngle)bone.y = bone.DumB.transform.localEulerAngles.y; else bone.y = ClampAngle(bone.DumB.transform.localEulerAngles.y, -bone.LimitAngle, bone.LimitAngle); else bone.y = 0;
+                    if (bone.LimitAxisZ) if (bone.NoLimitAngle)bone.z = bone.DumB.transform.localEulerAngles.z; else bone.z = ClampAngle(bone.DumB.transform.localEulerAngles.z, -bone.LimitAngle, bone.LimitAngle); else bone.z = 0;
+                    bone.DumB.transform.localEulerAngles = new Vector3(bone.x, bone.y, bone.z);
 
                 }
             }
             else if (Target == null)
-                i.DumB.transform.localRotation = Quaternion.Slerp(i.DumB.transform.localRotation, Quaternion.identity, (Time.deltaTime));
+                bone.DumB.transform.localRotation = Quaternion.Slerp(bone.DumB.transform.localRotation, Quaternion.identity, (Time.deltaTime));
     }
     public virtual float ClampAngle(float angle, float min, float max)
     {

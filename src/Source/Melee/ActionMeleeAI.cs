@@ -15,7 +15,7 @@ public class ActionMeleeAI : MonoBehaviour
 	public meleespawner SpawnSetting;
 	private bool ActorMoveNow;
 	private int indexA;
-	private bool MA;
+	private bool CanAttack;
 	private bool AlreadySpawn;
 	private Vector3 PritetixLastPos;
 	private CharacterDamagePlayer Pritetix;
@@ -25,7 +25,7 @@ public class ActionMeleeAI : MonoBehaviour
 		ChargingAnimation = "ChargeForward";
 		StrikeAnimation = "InstantKill";
 		IdleAnimation = "IdleMad";
-		MA = true;
+		CanAttack = true;
 	}
 
 	public virtual IEnumerator Start()
@@ -55,7 +55,7 @@ public class ActionMeleeAI : MonoBehaviour
 			MoveToNextCover();
 			SendMessageUpwards("AddChildren");
 			indexA = 0;
-			MA = true;
+			CanAttack = true;
 		}
 	}
 
@@ -67,7 +67,7 @@ public class ActionMeleeAI : MonoBehaviour
 		MoveToNextCover();
 		SendMessageUpwards("AddChildren");
 		indexA = 0;
-		MA = true;
+		CanAttack = true;
 	}
 
 	public virtual void Update()
@@ -99,10 +99,10 @@ public class ActionMeleeAI : MonoBehaviour
 			}
 			else if (indexA == Extensions.get_length(AttackWaypoint.ActorWaypoint))
 			{
-				if (MA)
+				if (CanAttack)
 				{
 					StartCoroutine(LastAttack());
-					MA = false;
+					CanAttack = false;
 				}
 				Actor.transform.position = Vector3.MoveTowards(Actor.transform.position, AttackWaypoint.FinalTarget.position, Time.deltaTime * AttackWaypoint.ActorMoveTransitionSpeed);
 				vector = PritetixLastPos - Actor.transform.position;

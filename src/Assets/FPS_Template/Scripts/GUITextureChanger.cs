@@ -20,7 +20,7 @@ public class GUITextureChanger : MonoBehaviour {
 	public bool OnStartPlay;
 	public GUItextureEFF GUItap;
 	bool Activated = false;
-	float ne;
+	float frameIndex;
 
 	public virtual void Start () {
 	
@@ -35,14 +35,14 @@ public class GUITextureChanger : MonoBehaviour {
 		GUItap.GUItaptexture.GetComponent<GUITexture>().enabled = true;		
 		if (GUItap.GUItaptexture.GetComponent<GUITexture>().enabled)
 		{
-				if (ne < GUItap.GUI2d.Length - 0.9f)
-				ne += GUItap.speedchange * Time.deltaTime;
+				if (frameIndex < GUItap.GUI2d.Length - 0.9f)
+				frameIndex += GUItap.speedchange * Time.deltaTime;
 			
 				else
-				if (ne >= GUItap.GUI2d.Length - 0.9f)
-				ne = 0;	
+				if (frameIndex >= GUItap.GUI2d.Length - 0.9f)
+				frameIndex = 0;	
 		
-				GUItap.GUItaptexture.GetComponent<GUITexture>().texture = GUItap.GUI2d[(int)ne];
+				GUItap.GUItaptexture.GetComponent<GUITexture>().texture = GUItap.GUI2d[(int)frameIndex];
 		}
 			
 		}

@@ -36,61 +36,61 @@ public class LookFollowAdvance : MonoBehaviour {
 		
 	public virtual void Start()
 	{
-		foreach(var ua in RotationBone)
+		foreach(var bone in RotationBone)
 		{
-		ua.DumA = new GameObject("DummyA for" + ua.Bone.transform.name);
-		ua.DumB = new GameObject("DummyB for" + ua.Bone.transform.name);
-		ua.DumC = new GameObject("DummyC for" + ua.Bone.transform.name);
-		ua.DumA.transform.position = ua.Bone.transform.position;
-		ua.DumB.transform.position = ua.Bone.transform.position;
-		ua.DumB.transform.localRotation = ua.Bone.transform.root.localRotation;
-		ua.DumB.transform.parent = ua.Bone.transform.root;
-		ua.DumC.transform.parent = ua.Bone.transform.root;
-		ua.DumA.transform.position = ua.Bone.transform.position;
-		ua.DumA.transform.parent = ua.DumB.transform;	
-		ua.DumA.transform.rotation = ua.Bone.transform.rotation;			
-		ua.ActivateTarget = true;
+		bone.DumA = new GameObject("DummyA for" + bone.Bone.transform.name);
+		bone.DumB = new GameObject("DummyB for" + bone.Bone.transform.name);
+		bone.DumC = new GameObject("DummyC for" + bone.Bone.transform.name);
+		bone.DumA.transform.position = bone.Bone.transform.position;
+		bone.DumB.transform.position = bone.Bone.transform.position;
+		bone.DumB.transform.localRotation = bone.Bone.transform.root.localRotation;
+		bone.DumB.transform.parent = bone.Bone.transform.root;
+		bone.DumC.transform.parent = bone.Bone.transform.root;
+		bone.DumA.transform.position = bone.Bone.transform.position;
+		bone.DumA.transform.parent = bone.DumB.transform;	
+		bone.DumA.transform.rotation = bone.Bone.transform.rotation;			
+		bone.ActivateTarget = true;
 		}				
 	}		
 
 	public virtual void LateUpdate()
 	{		
-		foreach(var ua in RotationBone)				
+		foreach(var bone in RotationBone)				
 		if (Target != null)  
 		{			
-		ua.DumB.transform.position = ua.Bone.transform.position; //all dummy located in public Bone position (Main)
-		ua.DumC.transform.position = Target.position; //Dummie for Target than DumA will follow rotation
+		bone.DumB.transform.position = bone.Bone.transform.position; //all dummy located in public Bone position (Main)
+		bone.DumC.transform.position = Target.position; //Dummie for Target than DumA will follow rotation
 			
-		if (ua.ActivateTarget == true)
+		if (bone.ActivateTarget == true)
 		{
-		ua.Bone.rotation = ua.DumA.transform.rotation; //DumA as extra dummy		
-        var RelativeLookPoint = ua.DumC.transform.localPosition - ua.DumB.transform.localPosition; // direction location, Dumm B for end look 	
-		ua.DumB.transform.localRotation = Quaternion.Slerp(ua.DumB.transform.localRotation, Quaternion.LookRotation(RelativeLookPoint), Time.deltaTime * ua.LookSpeed);				
+		bone.Bone.rotation = bone.DumA.transform.rotation; //DumA as extra dummy		
+        var RelativeLookPoint = bone.DumC.transform.localPosition - bone.DumB.transform.localPosition; // direction location, Dumm B for end look 	
+		bone.DumB.transform.localRotation = Quaternion.Slerp(bone.DumB.transform.localRotation, Quaternion.LookRotation(RelativeLookPoint), Time.deltaTime * bone.LookSpeed);				
 		
-		if (ua.LimitAxisX == true)
-		if (ua.NoLimitAngle == true)
-		ua.x = ua.DumB.transform.localEulerAngles.x;		
-		else ua.x = ClampAngle (ua.DumB.transform.localEulerAngles.x, -ua.LimitAngle, ua.LimitAngle);		
-		else ua.x = 0;
+		if (bone.LimitAxisX == true)
+		if (bone.NoLimitAngle == true)
+		bone.x = bone.DumB.transform.localEulerAngles.x;		
+		else bone.x = ClampAngle (bone.DumB.transform.localEulerAngles.x, -bone.LimitAngle, bone.LimitAngle);		
+		else bone.x = 0;
 		
-		if (ua.LimitAxisY == true)		
-		if (ua.NoLimitAngle == true)
-		ua.y = ua.DumB.transform.localEulerAngles.y;
-		else ua.y = ClampAngle (ua.DumB.transform.localEulerAngles.y, -ua.LimitAngle, ua.LimitAngle);
-		else ua.y = 0;
+		if (bone.LimitAxisY == true)		
+		if (bone.NoLimitAngle == true)
+		bone.y = bone.DumB.transform.localEulerAngles.y;
+		else bone.y = ClampAngle (bone.DumB.transform.localEulerAngles.y, -bone.LimitAngle, bone.LimitAngle);
+		else bone.y = 0;
 		
-		if (ua.LimitAxisZ == true)
-		if (ua.NoLimitAngle == true)
-		ua.z = ua.DumB.transform.localEulerAngles.z;		
-		else ua.z = ClampAngle (ua.DumB.transform.localEulerAngles.z, -ua.LimitAngle, ua.LimitAngle);		
-		else ua.z = 0;
+		if (bone.LimitAxisZ == true)
+		if (bone.NoLimitAngle == true)
+		bone.z = bone.DumB.transform.localEulerAngles.z;		
+		else bone.z = ClampAngle (bone.DumB.transform.localEulerAngles.z, -bone.LimitAngle, bone.LimitAngle);		
+		else bone.z = 0;
 		
-		ua.DumB.transform.localEulerAngles = new Vector3(ua.x,ua.y,ua.z);				
+		bone.DumB.transform.localEulerAngles = new Vector3(bone.x,bone.y,bone.z);				
 		}			
 		}
 		else
 		if (Target == null)//kalo target null
-		ua.DumB.transform.localRotation = Quaternion.Slerp(ua.DumB.transform.localRotation, Quaternion.identity, Time.deltaTime);	
+		bone.DumB.transform.localRotation = Quaternion.Slerp(bone.DumB.transform.localRotation, Quaternion.identity, Time.deltaTime);	
 	}
 
     public virtual float ClampAngle (float  angle ,  float  min ,  float  max ) {

@@ -29,8 +29,8 @@ public class TextureScroll : MonoBehaviour {
 		offsetY = Time.time * scrollSpeed;
 		else offsetY = 0;
 		
-		foreach(var ua in Materials)
-		ua.SetTextureOffset("_MainTex",new Vector2(offsetX,offsetY));
+		foreach(var material in Materials)
+		material.SetTextureOffset("_MainTex",new Vector2(offsetX,offsetY));
 	}
 
 	public virtual void Main(){}

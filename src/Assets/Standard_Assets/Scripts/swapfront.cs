@@ -40,9 +40,9 @@ public class swapfront : MonoBehaviour
         }
     }
 
-    public virtual void ChangeZone (GameObject mm)
+    public virtual void ChangeZone (GameObject zone)
     {
-        Zone = mm;
+        Zone = zone;
     }
 
     public virtual void Main ()

@@ -29,8 +29,8 @@ public class TextHeadPopup : MonoBehaviour {
 
     public virtual void MoneyObtain() {
         if (PlayerPrefs.GetString("GameType") == "Paid") {
-            int M = PlayerPrefs.GetInt("Money");
-            PlayerPrefs.SetInt("Money", (int)(M + TotalMoney));
+            int money = PlayerPrefs.GetInt("Money");
+            PlayerPrefs.SetInt("Money", (int)(money + TotalMoney));
             PlayerPrefs.Save();
         }
     }
